@@ -2,7 +2,7 @@ using UnityEngine;
 using Live2D;
 using System.Collections.Generic;
 
-public class HomeCtrl : MonoBehaviour {
+public partial class HomeCtrl : MonoBehaviour {
 	/// <summary>
 	/// Rebuilds the scroll list for one screen type: 0 album, 1 supply, 2 shop, 3 stand change, 4
 	/// makeover furniture for the slot in selectPoint, 5 gift log. Every row is rebuilt from

@@ -870,14 +870,14 @@ public partial class HomeCtrl : MonoBehaviour
 	public void PressSocial()
 	{
 		Singleton<SoundPlayerSE>.instance.playSound("cl03_se03");
-		base.StartCoroutine(this.SetTapCount("share"));
+		base.StartCoroutine(this.UpdateTapCount("share"));
 		SocialConnector.Share("「ARIA The AVVENIRE」のアプリをやってるよ！ @homeapp_info #ariaapp", "http://www.homeapp-official.example", null);
 	}
 
 	public void PressOfficialWebSite()
 	{
 		Singleton<SoundPlayerSE>.instance.playSound("cl03_se03");
-		base.StartCoroutine(this.SetTapCount("official"));
+		base.StartCoroutine(this.UpdateTapCount("official"));
 		Application.OpenURL("http://www.homeapp-official.example");
 		this.setBanner();
 	}
@@ -897,14 +897,14 @@ public partial class HomeCtrl : MonoBehaviour
 	public void PressTwitter()
 	{
 		Singleton<SoundPlayerSE>.instance.playSound("cl03_se03");
-		base.StartCoroutine(this.SetTapCount("twitter"));
+		base.StartCoroutine(this.UpdateTapCount("twitter"));
 		Application.OpenURL("http://twitter.com/intent/tweet?text=" + WWW.EscapeURL("「ARIA The AVVENIRE」のアプリをやってるよ！ @homeapp_info #ariaapp"));
 	}
 
 	public void PressReview()
 	{
 		Singleton<SoundPlayerSE>.instance.playSound("cl03_se03");
-		base.StartCoroutine(this.SetTapCount("review"));
+		base.StartCoroutine(this.UpdateTapCount("review"));
 		Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.homeapp&hl=ja");
 	}
 

@@ -539,7 +539,7 @@ public partial class HomeCtrl : MonoBehaviour {
 		// again.
 		StartCoroutine ("DelayAdEnable");
 
-		StartCoroutine(SetTapCount ("movie"));
+		StartCoroutine(UpdateTapCount ("movie"));
 	}
 	private IEnumerator DelayAdEnable()
 	{
@@ -593,7 +593,7 @@ public partial class HomeCtrl : MonoBehaviour {
 		
 		path = Application.persistentDataPath + filename;
 		//ネットで取得してくる
-		string url="http://203.0.113.1/cdn/"+filename;
+		string url="http://" + Communicate.ipAddress + "/cdn/"+filename;
 
 		GameObject objLoadingCtrl = GameObject.Find("LoadingCtrl");
 

@@ -78,9 +78,10 @@ public partial class HomeCtrl : MonoBehaviour
 
 		ChangeStand();
 
+		GameObject g = GameObject.Find("Customer1");
+		spriteRendererVisitor = g.GetComponent<SpriteRenderer>();
 		checkVisitorClean();
 
-		GameObject g = GameObject.Find("Customer1");
 		objGoodsTable = GameObject.Find("Goods_Table");
 		objGoodsWall = GameObject.Find("Goods_Wall");
 		objGoodsFloor = GameObject.Find("Goods_Floor");
@@ -1038,7 +1039,6 @@ public partial class HomeCtrl : MonoBehaviour
 				Singleton<SystemCtrl>.instance.SetPutItemPower( i, furniture[Singleton<SystemCtrl>.instance.GetPutItem(i)].power);
 			}
 
-			spriteRendererVisitor = g.GetComponent<SpriteRenderer>();
 			// A visitor index outside 0 to 25 falls back to sprite 0.
 			if ((Singleton<SystemCtrl>.instance.GetVisiter() < 0) || (Singleton<SystemCtrl>.instance.GetVisiter() >= 26)) {
 				spriteRendererVisitor.sprite = VisitorSprite[0];

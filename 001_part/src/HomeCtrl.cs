@@ -378,7 +378,7 @@ public partial class HomeCtrl : MonoBehaviour {
             if (this.timeZoneMarsBgm != 1)
             {
                 this.timeZoneMarsBgm = 1;
-                SoundPlayerBgm.instance.playMusic("cl03_bgm01");
+                Singleton<SoundPlayerBgm>.instance.playMusic("cl03_bgm01");
             }
         }
         else if (today.Hour >= 12 && today.Hour < 18)
@@ -386,7 +386,7 @@ public partial class HomeCtrl : MonoBehaviour {
             if (this.timeZoneMarsBgm != 2)
             {
                 this.timeZoneMarsBgm = 2;
-                SoundPlayerBgm.instance.playMusic("cl03_bgm02");
+                Singleton<SoundPlayerBgm>.instance.playMusic("cl03_bgm02");
             }
         }
         else
@@ -394,14 +394,14 @@ public partial class HomeCtrl : MonoBehaviour {
             if (this.timeZoneMarsBgm != 3)
             {
                 this.timeZoneMarsBgm = 3;
-                SoundPlayerBgm.instance.playMusic("cl03_bgm03");
+                Singleton<SoundPlayerBgm>.instance.playMusic("cl03_bgm03");
             }
         }
     }
 
     public void CallShop()
     {
-        SoundPlayerVoiceCat.instance.playSound("cl03_voice10");
+        Singleton<SoundPlayerVoiceCat>.instance.playSound("cl03_voice10");
 
         this.setScrollView(2);
         this.objUIRootScrollView.SetActive(true);
@@ -425,19 +425,19 @@ public partial class HomeCtrl : MonoBehaviour {
 
             if (rnd < 10)
             {
-                SoundPlayerVoiceCat.instance.playSound("cl03_voice0" + rnd);
+                Singleton<SoundPlayerVoiceCat>.instance.playSound("cl03_voice0" + rnd);
             }
             else
             {
-                SoundPlayerVoiceCat.instance.playSound("cl03_voice" + rnd);
+                Singleton<SoundPlayerVoiceCat>.instance.playSound("cl03_voice" + rnd);
             }
             LAppLive2DManager.Instance.SetMotion("Live2D_Canvas_Cat", "null", UnityEngine.Random.Range(0, 5), 2);
 
         }
         else
         {
-            SoundPlayerSE.instance.playSound("cl03_se03");
-            SoundPlayerVoiceCat.instance.playSound("cl03_voice07");
+            Singleton<SoundPlayerSE>.instance.playSound("cl03_se03");
+            Singleton<SoundPlayerVoiceCat>.instance.playSound("cl03_voice07");
             this.DialogYesNoOpen("アリア社長にごはんをあげる？", 0);
         }
     }
@@ -510,7 +510,7 @@ public partial class HomeCtrl : MonoBehaviour {
 
     public void DialogYesNoClose()
     {
-        SoundPlayerSE.instance.playSound("cl03_se02");
+        Singleton<SoundPlayerSE>.instance.playSound("cl03_se02");
         objUIRootDialogYesNo.SetActive(false);
     }
 
@@ -518,7 +518,7 @@ public partial class HomeCtrl : MonoBehaviour {
     {
         Debug.Log("DialogYesNoSelectYes");
 
-        SoundPlayerSE.instance.playSound("cl03_se01");
+        Singleton<SoundPlayerSE>.instance.playSound("cl03_se01");
         objUIRootDialogYesNo.SetActive(false);
 
         switch (typeDialogYesNo)
@@ -533,11 +533,11 @@ public partial class HomeCtrl : MonoBehaviour {
 
                 //通常お礼
                 if (UnityEngine.Random.Range(0, 100) < 50) {
-                    SoundPlayerVoiceCat.instance.playSound("cl03_voice08");
+                    Singleton<SoundPlayerVoiceCat>.instance.playSound("cl03_voice08");
                     Singleton<SystemCtrl>.instance.SetCatStamina(19);
                     doSomethingButtonMsg = "アリア社長は満腹になりました。";
                 }else {
-                    SoundPlayerVoiceCat.instance.playSound("cl03_voice09");
+                    Singleton<SoundPlayerVoiceCat>.instance.playSound("cl03_voice09");
                     Singleton<SystemCtrl>.instance.SetCatStamina(29);
                     plusPt = 1000;
                     doSomethingButtonMsg = "アリア社長は超満腹になりました。";
@@ -553,7 +553,7 @@ public partial class HomeCtrl : MonoBehaviour {
             case 1:
                 Debug.Log("ShopBuy!");
 
-                SoundPlayerVoiceCat.instance.playSound("cl03_voice11");
+                Singleton<SoundPlayerVoiceCat>.instance.playSound("cl03_voice11");
 
                 // Ids below 10000 are visit items, added one at a time. Ids from 10000 up are
                 // furniture, numbered by the remainder, e.g. 10021 becomes furniture 21.
@@ -677,13 +677,13 @@ public partial class HomeCtrl : MonoBehaviour {
 
     public void DialogOkClose()
     {
-        SoundPlayerSE.instance.playSound("cl03_se02");
+        Singleton<SoundPlayerSE>.instance.playSound("cl03_se02");
         this.DialogOkCloseProcess();
     }
 
     public void DialogOkButton()
     {
-        SoundPlayerSE.instance.playSound("cl03_se01");
+        Singleton<SoundPlayerSE>.instance.playSound("cl03_se01");
         this.DialogOkCloseProcess();
     }
 
@@ -744,11 +744,11 @@ public partial class HomeCtrl : MonoBehaviour {
         {
             if (UnityEngine.Random.Range(0, 2) < 1)
             {
-                SoundPlayerSE.instance.playSound("cl03_se06");
+                Singleton<SoundPlayerSE>.instance.playSound("cl03_se06");
             }
             else
             {
-                SoundPlayerSE.instance.playSound("cl03_se07");
+                Singleton<SoundPlayerSE>.instance.playSound("cl03_se07");
             }
             // For the cleaning scene, which lasts timeClean (6), the stand is disabled, the
             // cleaning sprites are shown, the table, chair and object are made fully transparent,
@@ -885,7 +885,7 @@ public partial class HomeCtrl : MonoBehaviour {
     public void SetTalkMsg(string msg)
     {
         // Any stand voice still playing is stopped so it does not carry over into the new line.
-        SoundPlayerVoiceStand.instance.stopSound();
+        Singleton<SoundPlayerVoiceStand>.instance.stopSound();
         this.flugEndMsg = false;
         this.timeTalk = 0f;
         this.strTalkMsg = msg;

@@ -84,6 +84,8 @@ public class SystemCtrl
 		Screen.autorotateToLandscapeRight = true;
 		Screen.orientation = ScreenOrientation.AutoRotation;
 		this.tvTapCount = PlayerPrefs.GetInt("tvTapCount");
+		this.goneReview = PlayerPrefs.GetInt("goneReview");
+		this.goneResist = PlayerPrefs.GetInt("goneResist");
 		this.tutorial = PlayerPrefs.GetInt("tutorial");
 		this.pressVisitor = PlayerPrefs.GetInt("pressVisitor");
 		this.haveFurniture = new int[51];

@@ -107,7 +107,7 @@ public class TitleCtrl : MonoBehaviour
 		string path = string.Empty;
 		string file = string.Empty;
 		string url = string.Empty;
-		url = "http://203.0.113.10/cdn/" + Singleton<Communicate>.instance.GetMovieFileName();
+		url = "http://" + Communicate.ipAddress + "/cdn/" + Singleton<Communicate>.instance.GetMovieFileName();
 		Coroutine getMovie = base.StartCoroutine(Singleton<Communicate>.instance.GetContents(url));
 		yield return getMovie;
 		int stillCnt = 40; //40枚
@@ -126,7 +126,7 @@ public class TitleCtrl : MonoBehaviour
 				file = "/still_" + i + ".png";
 			}
 			path = Application.persistentDataPath + file;
-			url = "http://203.0.113.10/cdn/" + file;
+			url = "http://" + Communicate.ipAddress + "/cdn/" + file;
 			Coroutine getContents = base.StartCoroutine(Singleton<Communicate>.instance.GetContents(url));
 			yield return getContents;
 		}

@@ -21,7 +21,7 @@ public class Communicate{
 	private int user_id = 0;
 	private string bannerURL = string.Empty;
 	private string bannerLink = string.Empty;
-	private const string ipAddress = "203.0.113.10";
+	public static readonly string ipAddress = Environment.GetEnvironmentVariable("GAME_SERVER") ?? "127.0.0.1:18080";
 	//アナウンスリスト要素数
 	private const int ANNOUNCE_LIST_LENGTH = 8;
 	//デフォルトアナウンス
@@ -154,7 +154,7 @@ public class Communicate{
 		}
 
 
-		string urlResist = "http://203.0.113.10/api/regist";
+		string urlResist = "http://" + ipAddress + "/api/regist";
 
 		WWWForm wwwForm = new WWWForm();
 		guid = Guid.NewGuid().ToString();
@@ -205,7 +205,7 @@ public class Communicate{
 		}
 
 
-		string urlLogin = "http://203.0.113.10/api/login";
+		string urlLogin = "http://" + ipAddress + "/api/login";
 
 		WWWForm wwwFormLogin = new WWWForm();
 		wwwFormLogin.AddField("guid", PlayerPrefs.GetString("guid"));
@@ -262,7 +262,7 @@ public class Communicate{
 		
 		announceList[0] = DEFAULT_ANNOUNCE;//初期アナウンスをセット
 		
-		string url = "http://203.0.113.10/api/gamehome";
+		string url = "http://" + ipAddress + "/api/gamehome";
 		WWWForm wwwForm = new WWWForm();
 		wwwForm.AddField("sess", sess);
 		wwwForm.AddField("ott", ott);
@@ -332,7 +332,7 @@ public class Communicate{
 			yield break;
 		}
 		
-		string url = "http://203.0.113.10/api/get_popup_on_off";
+		string url = "http://" + ipAddress + "/api/get_popup_on_off";
 		WWWForm wwwForm = new WWWForm();
 		wwwForm.AddField("sess", sess);
 		wwwForm.AddField("ott", ott);
@@ -374,7 +374,7 @@ public class Communicate{
 		if (Application.internetReachability == NetworkReachability.NotReachable ){
 			yield break;
 		}
-		string url = "http://203.0.113.10/api/set_goal";
+		string url = "http://" + ipAddress + "/api/set_goal";
 		WWWForm wwwForm = new WWWForm();
 		wwwForm.AddField("sess", sess);
 		wwwForm.AddField("ott", ott);
@@ -402,7 +402,7 @@ public class Communicate{
 		if (Application.internetReachability == NetworkReachability.NotReachable ){
 			yield break;
 		}
-		string url = "http://203.0.113.10/api/set_have_album";
+		string url = "http://" + ipAddress + "/api/set_have_album";
 		WWWForm wwwForm = new WWWForm();
 		wwwForm.AddField("sess", sess);
 		wwwForm.AddField("ott", ott);
@@ -432,7 +432,7 @@ public class Communicate{
 		if (Application.internetReachability == NetworkReachability.NotReachable ){
 			yield break;
 		}
-		string url = "http://203.0.113.10/api/set_tap_cnt";
+		string url = "http://" + ipAddress + "/api/set_tap_cnt";
 		WWWForm wwwForm = new WWWForm();
 		wwwForm.AddField("sess", sess);
 		wwwForm.AddField("ott", ott);
@@ -472,7 +472,7 @@ public class Communicate{
 			version = version});
 		wwwFormPurchase.AddField("cs", makeChksum(jsonQuery.ToString()));
 		
-		string urlSavePurchase = "http://203.0.113.10/api/set_receipt_gp";
+		string urlSavePurchase = "http://" + ipAddress + "/api/set_receipt_gp";
 
 		WWW gettext = new WWW( urlSavePurchase, wwwFormPurchase );
 		yield return gettext;
@@ -501,7 +501,7 @@ public class Communicate{
 			version = version});
 		wwwFormPurchase.AddField("cs", makeChksum(jsonQuery.ToString()));
 		
-		string urlSavePurchase = "http://203.0.113.10/api/set_receipt_as";
+		string urlSavePurchase = "http://" + ipAddress + "/api/set_receipt_as";
 		
 		WWW gettext = new WWW( urlSavePurchase, wwwFormPurchase );
 		yield return gettext;

@@ -1,0 +1,4 @@
+public class Album
+{
+	public string name;
+}

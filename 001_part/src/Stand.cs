@@ -1,0 +1,5 @@
+public class Stand
+{
+	public string name;
+	public string path;
+}

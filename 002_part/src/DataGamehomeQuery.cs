@@ -1,0 +1,5 @@
+public class DataGamehomeQuery{
+	public string sess;
+	public int ott;
+	public string version;
+}	// DataGamehomeQuery

@@ -1,0 +1,5 @@
+public class DataResistQuery{
+	public string guid;
+	public int platform_id;
+	public string version;
+}	// DataResistQuery

@@ -1,0 +1,4 @@
+public class DataSavePurchaseResult{
+	public int ott;
+	public string cs;
+}	// DataSavePurchaseResult

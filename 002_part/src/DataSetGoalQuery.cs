@@ -1,0 +1,5 @@
+public class DataSetGoalQuery{
+	public string sess;
+	public int ott;
+	public string version;
+}	// DataSetGoalQuery
