@@ -135,8 +135,6 @@ public static class Scenes
 		Get<SpriteRenderer>("SpriteTVMark").sprite = new Sprite("tv_cm_mark");
 		Get<SpriteRenderer>("Telephone_Mark").sprite = new Sprite("telephone_mark");
 		Get<SpriteRenderer>("Telephone_Mark").transform.localScale = new Vector3(2.2f, 2.2f);
-		Get<SpriteRenderer>("Customer1").color = new Color(1f, 1f, 1f, 0f);
-		Get<SpriteRenderer>("StandResponse").color = new Color(1f, 1f, 1f, 0f);
 		Get<LAppModelProxy>("Live2D_Canvas_Stand").path = "live2d/akari/akari.model.json";
 		Get<UISprite>("PrefabItemStar").spriteName = "star";
 		Get<UISprite>("PrefabItemStarEmpty").spriteName = "star_empty";

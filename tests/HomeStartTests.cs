@@ -133,7 +133,7 @@ public class HomeStartTests
 	}
 
 	[Fact]
-	public void The_shop_lists_what_the_tables_sell_visit_items_first_then_furniture_by_slot_and_sortNo()
+	public void The_shop_lists_what_the_tables_sell_visit_items_first_then_furniture_by_slot_and_sortNo_owned_ones_sold()
 	{
 		if (Launch.Fresh(this)) return;
 		string dir = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -144,7 +144,7 @@ public class HomeStartTests
 			.OrderBy(r => int.Parse(r[0])).Select(r => r[1] + " " + r[6] + "pt 【おもてなし】")
 			.Concat(Enumerable.Range(0, 5).SelectMany(slot => furniture.Skip(1)
 				.Where(r => int.Parse(r[4]) == slot && int.Parse(r[5]) > 0 && int.Parse(r[0]) < 1000)
-				.OrderBy(r => int.Parse(r[0])).Select(r => r[1] + " " + r[5] + "pt " + slots[slot])))
+				.OrderBy(r => int.Parse(r[0])).Select(r => r[1] + " " + (r[1] == "鉢植え" ? "" : r[5] + "pt") + " " + slots[slot])))
 			.ToList();
 		Play.Played();
 		Play.Home();

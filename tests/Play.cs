@@ -32,10 +32,11 @@ public static class Play
 		return DateTime.Now.AddHours(-hours).ToBinary().ToString();
 	}
 
-	// A save past the tutorial, on its fourth start.
+	// A save past the tutorial (which buys the plant), on its fourth start.
 	public static void Played()
 	{
-		Seed("StartupCount", 3, "tutorial", 1);
+		Seed("StartupCount", 3, "tutorial", 1, "haveFurniture21", 1,
+			"putItem0", 1, "putItem1", 40, "putItem2", 10, "putItem3", 30, "putItem4", 20);
 	}
 
 	// The home scene, with the server stand-in running.
@@ -156,5 +157,14 @@ public static class Rows
 			i++;
 		}
 		return i;
+	}
+}
+
+public static class Seconds
+{
+	// A time the given seconds ago (negative: from now), as SystemCtrl writes it.
+	public static string Ago(double seconds)
+	{
+		return System.DateTime.Now.AddSeconds(-seconds).ToBinary().ToString();
 	}
 }
