@@ -106,10 +106,7 @@ public class HomeStartTests
 		{
 			foreach (var zone in zones)
 			{
-				int offset = ((zone.hour - DateTime.UtcNow.Hour) % 24 + 24) % 24;
-				offset = offset > 14 ? offset - 24 : offset;
-				Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (offset > 0 ? "-" : "+") + Math.Abs(offset));
-				TimeZoneInfo.ClearCachedData();
+				Play.LocalHour(zone.hour);
 				Assert.Equal(zone.hour, DateTime.Now.Hour);
 				File.WriteAllText(Path.Combine(Play.Data, "expected"), zone.bg + " " + zone.frame + " " + zone.bgm);
 				Launch.Restart(GetType(), nameof(StartAtThisHour));
@@ -117,8 +114,7 @@ public class HomeStartTests
 		}
 		finally
 		{
-			Environment.SetEnvironmentVariable("TZ", null);
-			TimeZoneInfo.ClearCachedData();
+			Play.LocalHour(null);
 		}
 	}
 

@@ -123,6 +123,15 @@ public static class Play
 		}
 	}
 
+	// Moves this process's local time zone so that the local hour is the one given (null: back).
+	public static void LocalHour(int? hour)
+	{
+		int offset = ((hour.GetValueOrDefault() - DateTime.UtcNow.Hour) % 24 + 24) % 24;
+		offset = offset > 14 ? offset - 24 : offset;
+		Environment.SetEnvironmentVariable("TZ", hour == null ? null : "Etc/GMT" + (offset > 0 ? "-" : "+") + Math.Abs(offset));
+		TimeZoneInfo.ClearCachedData();
+	}
+
 	public static void NoErrors()
 	{
 		Assert.Empty(EngineHost.Errors);

@@ -162,10 +162,7 @@ public class RoomLifeTests
 		{
 			foreach (var c in cases)
 			{
-				int offset = ((c.now - DateTime.UtcNow.Hour) % 24 + 24) % 24;
-				offset = offset > 14 ? offset - 24 : offset;
-				Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (offset > 0 ? "-" : "+") + Math.Abs(offset));
-				TimeZoneInfo.ClearCachedData();
+				Play.LocalHour(c.now);
 				DateTime watched = DateTime.Today.AddHours(c.watched + (c.watched > c.now ? -24 : 0) + 0.5);
 				Play.Seed("StartupCount", 3, "tutorial", 1, "watchCMTime", watched.Ticks);
 				File.WriteAllText(Path.Combine(Play.Data, "expected"), c.due.ToString());
@@ -174,8 +171,7 @@ public class RoomLifeTests
 		}
 		finally
 		{
-			Environment.SetEnvironmentVariable("TZ", null);
-			TimeZoneInfo.ClearCachedData();
+			Play.LocalHour(null);
 		}
 	}
 

@@ -49,22 +49,9 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
-			if (obj == null)
+			if (obj != null)
 			{
-				return;
-			}
-			if (obj is GameObject go)
-			{
-				go.DestroyTree();
-			}
-			else if (obj is Component c)
-			{
-				c.destroyed = true;
-				c.gameObject.components.Remove(c);
-			}
-			else
-			{
-				obj.destroyed = true;
+				((GameObject)obj).DestroyTree();
 			}
 		}
 
@@ -77,11 +64,6 @@ namespace UnityEngine
 		// root object named original + "(Clone)".
 		public static Object Instantiate(Object original)
 		{
-			if (original is Component c)
-			{
-				GameObject copy = c.gameObject.Clone(null);
-				return copy.components[c.gameObject.components.IndexOf(c)];
-			}
 			return ((GameObject)original).Clone(null);
 		}
 	}
