@@ -15,7 +15,8 @@ public class HomeStartTests
 		Assert.Contains("sprite Furniture_Obje: PutItemSprite20 a=1", Play.Show());
 		Assert.Contains("sprite Lure: PutVisitItemSprite00 a=1", Play.Show());
 		Assert.Contains("[ad] interstitial load", Play.Printed);
-		Assert.Equal((1, 600, 19), (Play.HomeCtrl.GetTutorial(), Play.Save.GetPt(), Play.Save.GetCatStamina()));
+		Assert.Equal((1, 600, 19), (Play.Save.GetTutorial(), Play.Save.GetPt(), Play.Save.GetCatStamina()));
+		Assert.True(Play.Open("Live2D_Canvas_Stand_Ai"));
 		Play.NoErrors();
 		Launch.Restart(GetType(), nameof(SeededStart));
 	}
@@ -29,7 +30,7 @@ public class HomeStartTests
 		Assert.Contains("sprite Furniture_Table: PutItemSprite03 a=1", Play.Show());
 		Assert.Contains("sprite Furniture_Wall: PutItemSprite42 a=1", Play.Show());
 		Assert.Contains("sprite Lure: PutVisitItemSprite05 a=1", Play.Show());
-		Assert.Equal((0, false), (Play.HomeCtrl.GetTutorial(), Play.Open("Live2D_Canvas_Stand_Ai")));
+		Assert.False(Play.Open("Live2D_Canvas_Stand_Ai"));
 		Play.Run("frames 15");
 		Assert.Contains(Play.ServerLog, l => l.StartsWith("/api/get_popup_on_off"));
 		Play.NoErrors();
@@ -56,7 +57,9 @@ public class HomeStartTests
 			Play.Run("call PressDialogBasic", "frames 5");
 		}
 		Play.Run("frames 300");
-		Assert.Equal((0, false, false), (Play.HomeCtrl.GetTutorial(), Play.Open("BlackCurtain"), Play.Open("Live2D_Canvas_Stand_Ai")));
+		Assert.Equal((false, false), (Play.Open("BlackCurtain"), Play.Open("Live2D_Canvas_Stand_Ai")));
+		Play.Run("call PressMenu");
+		Assert.True(Play.Open("UI Root_Menu"));
 		Play.NoErrors();
 		Launch.Restart(GetType(), nameof(NoSecondTutorial));
 	}
@@ -64,8 +67,8 @@ public class HomeStartTests
 	private void NoSecondTutorial()
 	{
 		Play.Home();
-		Play.Run("frames 60");
-		Assert.Equal((0, 0, false), (Play.HomeCtrl.GetTutorial(), Play.Save.GetPt(), Play.Open("UI Root_Dialog_Basic")));
+		Play.Run("frames 900");
+		Assert.Equal((0, false, false), (Play.Save.GetPt(), Play.Open("UI Root_Dialog_Basic"), Play.Open("Live2D_Canvas_Stand_Ai")));
 	}
 
 	[Fact]

@@ -61,14 +61,15 @@ public class RoomLifeTests
 		Play.Run("call CleanCheck");
 		Assert.Contains("sprite Furniture_Table: PutItemSprite01 a=0", Play.Show());
 		Assert.False(Play.Open("Live2D_Canvas_Cat"));
-		Assert.Equal(6f, Play.HomeCtrl.GetTimeClean());
 		Play.Run("call PressMenu");
 		Assert.False(Play.Open("UI Root_Menu"));
 		Play.Run("frames 185");
 		Assert.Equal((false, true), (Play.Open("Dust1"), Play.Open("Live2D_Canvas_Cat")));
 		Assert.Contains("sprite Furniture_Table: PutItemSprite01 a=1", Play.Show());
+		int sounds = Play.Printed.Split('\n').Count(l => l.StartsWith("[audio] cl03_se0"));
 		Play.Run("call CleanCheck");
-		Assert.Equal(0f, Play.HomeCtrl.GetTimeClean(), 0.1);
+		Assert.Equal(sounds, Play.Printed.Split('\n').Count(l => l.StartsWith("[audio] cl03_se0")));
+		Assert.Equal((true, 1f), (Play.Open("Live2D_Canvas_Cat"), Play.Find<SpriteRenderer>("Furniture_Obje").color.a));
 		Play.NoErrors();
 		Launch.Restart(GetType(), nameof(Cleaned));
 	}

@@ -39,7 +39,7 @@ public class RoomTests
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
-		Play.Seed("haveFurniture2", 1, "haveFurniture41", 1);
+		Play.Seed("haveFurniture2", 1, "haveFurniture41", 1, "haveFurniture11", 1, "haveFurniture12", 1);
 		Play.Home();
 		Play.Run("call PressMakeover");
 		Assert.Equal((3, 5), (Rows.Count("itemFurnitureTable"), Stars()));
@@ -52,6 +52,8 @@ public class RoomTests
 		Play.Run("click " + Rows.Find("itemFurnitureWall", "街の地図"));
 		Assert.Equal((41, 7, 72.0), (Play.Save.GetPutItem(1), Stars(), Play.Save.GetWaitTimeVisitor()));
 		Assert.Equal("PutItemSprite41", Play.Find<SpriteRenderer>("Furniture_Wall").sprite.name);
+		Play.Run("call PressMakeoverFloor");
+		Assert.Equal(new[] { "板張りの床", "模様のタイル", "青いじゅうたん" }, Enumerable.Range(0, 3).Select(i => Play.Label("itemPrice" + i)));
 		Play.Run("call PressMakeoverObje");
 		Assert.Equal(2, Rows.Count("itemFurnitureObje"));
 		Play.Run("call PressCloseScrollView");

@@ -55,10 +55,10 @@ public class VisitorTests
 		Play.Seed("visitTime", Seconds.Ago(100), "coolDonwTime", Seconds.Ago(10));
 		Play.Home();
 		Assert.Equal(7, Play.Save.GetVisiter());
-		Play.Run("call PressCustomer1");
-		Assert.False(Play.HomeCtrl.GetEnableResponseVisitor());
+		Play.Run("call PressCustomer1", "frames 1");
+		Assert.DoesNotContain("[live2d] motion Live2D_Canvas_Stand tap_body", Play.Printed);
 		Play.Run("frames 5", "call PressCustomer1");
-		Assert.True(Play.HomeCtrl.GetEnableResponseVisitor());
+		Assert.Contains("[live2d] motion Live2D_Canvas_Stand tap_body", Play.Printed);
 		Play.Run("call PressMenu");
 		Assert.False(Play.Open("UI Root_Menu"));
 		Play.Run("frames 600");
