@@ -33,6 +33,9 @@ public class ServerTests
 		string[] log = Play.ServerLog;
 		Assert.Equal(new[] { "/api/regist", "/api/login", "/api/gamehome", "/api/set_have_album", "/api/get_popup_on_off" }, log.Select(l => l.Split(' ')[0]));
 		Assert.Equal(Form(log[0])["guid"], PlayerPrefs.GetString("guid"));
+		string again = new HttpClient().PostAsync("http://" + Communicate.ipAddress + "/api/regist",
+			new FormUrlEncodedContent(new Dictionary<string, string> { { "guid", Form(log[0])["guid"] } })).Result.Content.ReadAsStringAsync().Result;
+		Assert.Equal((0, 40002), ((int)JsonMapper.ToObject(again)["result"], (int)JsonMapper.ToObject(again)["err_cd"]));
 		Play.Seed("StartupCount", 4);
 		Launch.Restart(GetType(), nameof(FifthStart));
 	}
@@ -41,7 +44,7 @@ public class ServerTests
 	{
 		Play.Home();
 		Play.Run("frames 15");
-		string[] log = Play.ServerLog.Skip(5).ToArray();
+		string[] log = Play.ServerLog.Skip(6).ToArray();
 		Assert.Equal("/api/login", log[0].Split(' ')[0]);
 		Assert.Equal(PlayerPrefs.GetString("guid"), Form(log[0])["guid"]);
 		Assert.Contains("\"result\":1", log[0]);
@@ -65,19 +68,6 @@ public class ServerTests
 		Assert.Equal(1, Play.Save.GetHaveFurniture(28));
 		Assert.EndsWith("人形を入手しました", Play.Label("LabelMsgForDialog"));
 		Play.NoErrors();
-	}
-
-	[Fact]
-	public void A_second_regist_of_one_guid_is_refused_with_40002()
-	{
-		if (Launch.Fresh(this)) return;
-		Play.Server();
-		HttpClient http = new HttpClient();
-		string url = "http://" + Environment.GetEnvironmentVariable("GAME_SERVER") + "/api/regist";
-		Func<string> regist = () => http.PostAsync(url, new FormUrlEncodedContent(new Dictionary<string, string> { { "guid", "g-1" } })).Result.Content.ReadAsStringAsync().Result;
-		Assert.Equal((1, 0), ((int)JsonMapper.ToObject(regist())["result"], (int)JsonMapper.ToObject(regist())["result"]));
-		JsonData again = JsonMapper.ToObject(regist());
-		Assert.Equal(40002, (int)again["err_cd"]);
 	}
 
 	[Fact]

@@ -77,7 +77,6 @@ public class UIScrollView : MonoBehaviour
 			{
 				float minX = boxes.Min(r => r[0]), minY = boxes.Min(r => r[1]);
 				float maxX = boxes.Max(r => r[2]), maxY = boxes.Max(r => r[3]);
-				b.center = new Vector3((minX + maxX) / 2f, (minY + maxY) / 2f);
 				b.size = new Vector3(maxX - minX, maxY - minY);
 			}
 			return b;
