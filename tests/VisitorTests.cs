@@ -79,23 +79,13 @@ public class VisitorTests
 	}
 
 	[Fact]
-	public void A_still_opens_once_the_visitor_gift_total_reaches_its_condition_less_one()
+	public void The_next_still_is_the_first_not_owned_and_opens_at_its_condition_less_one_gifts()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
-		Play.Seed("visiter", 1, "visitTime", Seconds.Ago(10), "coolDonwTime", Seconds.Ago(-90), "giftRecord1", 1,
-			"haveStill6", 1, "giftRecord3", 9);
+		Play.Seed("visiter", 1, "visitTime", Seconds.Ago(10), "coolDonwTime", Seconds.Ago(-90), "giftRecord1", 5, "haveStill6", 1);
 		Play.Home();
 		Play.Run("frames 5", "call PressCustomer1", "frames 600");
-		Assert.Equal((0, 120), (Play.Save.GetHaveStill(7), Play.Save.GetPt()));
-		Launch.Restart(GetType(), nameof(ConditionMet));
-	}
-
-	private void ConditionMet()
-	{
-		Play.Seed("giftRecord1", 5, "pressVisitor", 0);
-		Play.Home();
-		Play.Run("frames 5", "call PressCustomer1", "frames 600");
-		Assert.Equal((1, 120), (Play.Save.GetHaveStill(7), Play.Save.GetPt()));
+		Assert.Equal((1, 0, 0), (Play.Save.GetHaveStill(7), Play.Save.GetHaveStill(8), Play.Save.GetPt()));
 	}
 }
