@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Reflection;
 using LitJson;
 using UnityEngine;
@@ -33,8 +32,9 @@ public class ServerTests
 		string[] log = Play.ServerLog;
 		Assert.Equal(new[] { "/api/regist", "/api/login", "/api/gamehome", "/api/set_have_album", "/api/get_popup_on_off" }, log.Select(l => l.Split(' ')[0]));
 		Assert.Equal(Form(log[0])["guid"], PlayerPrefs.GetString("guid"));
-		string again = new HttpClient().PostAsync("http://" + Communicate.ipAddress + "/api/regist",
-			new FormUrlEncodedContent(new Dictionary<string, string> { { "guid", Form(log[0])["guid"] } })).Result.Content.ReadAsStringAsync().Result;
+		WWWForm form = new WWWForm();
+		form.AddField("guid", Form(log[0])["guid"]);
+		string again = new WWW("http://" + Communicate.ipAddress + "/api/regist", form).text;
 		Assert.Equal((0, 40002), ((int)JsonMapper.ToObject(again)["result"], (int)JsonMapper.ToObject(again)["err_cd"]));
 		Play.Seed("StartupCount", 4);
 		Launch.Restart(GetType(), nameof(FifthStart));
