@@ -105,25 +105,15 @@ public class HomeStartTests
 			(3, "Night", "Night", "03"), (4, "Sunrise", "Morning", "03"), (6, "Sunrise", "Morning", "01"), (7, "Day", "Morning", "01"),
 			(9, "Day", "Day", "01"), (12, "Day", "Day", "02"), (17, "Sunset", "Sunset", "02"), (18, "Night", "Night", "03"),
 		};
-		try
+		foreach (var zone in zones)
 		{
-			foreach (var zone in zones)
-			{
-				Play.LocalHour(zone.hour);
-				Assert.Equal(zone.hour, DateTime.Now.Hour);
-				File.WriteAllText(Path.Combine(Play.Data, "expected"), zone.bg + " " + zone.frame + " " + zone.bgm);
-				Launch.Restart(GetType(), nameof(StartAtThisHour));
-			}
-		}
-		finally
-		{
-			Play.LocalHour(null);
+			Play.RestartAt(zone.hour, zone.bg + " " + zone.frame + " " + zone.bgm, GetType(), nameof(StartAtThisHour));
 		}
 	}
 
 	private void StartAtThisHour()
 	{
-		string[] expected = File.ReadAllText(Path.Combine(Play.Data, "expected")).Split(' ');
+		string[] expected = Play.Expected;
 		Play.Played();
 		Play.Home();
 		Assert.Contains("sprite BackGround: SpriteBg" + expected[0] + " a=1", Play.Show());

@@ -29,7 +29,7 @@ public static class Play
 	// A time as SystemCtrl writes it.
 	public static string Ago(double hours)
 	{
-		return DateTime.Now.AddHours(-hours).ToBinary().ToString();
+		return Seconds.Ago(hours * 3600);
 	}
 
 	// A save past the tutorial (which buys the plant), on its fourth start.
@@ -124,12 +124,34 @@ public static class Play
 	}
 
 	// Moves this process's local time zone so that the local hour is the one given (null: back).
-	public static void LocalHour(int? hour)
+	private static void LocalHour(int? hour)
 	{
 		int offset = ((hour.GetValueOrDefault() - DateTime.UtcNow.Hour) % 24 + 24) % 24;
 		offset = offset > 14 ? offset - 24 : offset;
 		Environment.SetEnvironmentVariable("TZ", hour == null ? null : "Etc/GMT" + (offset > 0 ? "-" : "+") + Math.Abs(offset));
 		TimeZoneInfo.ClearCachedData();
+	}
+
+	// A restart at the given local hour (TZ=Etc/GMT±N), handing the restarted method what it
+	// should find (Expected); the time zone is put back after.
+	public static void RestartAt(int hour, string expected, Type testClass, string method)
+	{
+		LocalHour(hour);
+		try
+		{
+			Assert.Equal(hour, DateTime.Now.Hour);
+			File.WriteAllText(Path.Combine(Data, "expected"), expected);
+			Launch.Restart(testClass, method);
+		}
+		finally
+		{
+			LocalHour(null);
+		}
+	}
+
+	public static string[] Expected
+	{
+		get { return File.ReadAllText(Path.Combine(Data, "expected")).Split(' '); }
 	}
 
 	public static void NoErrors()

@@ -159,26 +159,19 @@ public class RoomLifeTests
 		{
 			(10, 11, false), (10, 12, true), (13, 17, false), (13, 18, true), (19, 23, false), (20, 1, true), (2, 5, false), (3, 6, true), (-14, 11, true),
 		};
-		try
+		foreach (var c in cases)
 		{
-			foreach (var c in cases)
-			{
-				Play.LocalHour(c.now);
-				DateTime watched = DateTime.Today.AddHours(c.watched + (c.watched > c.now ? -24 : 0) + 0.5);
-				Play.Seed("StartupCount", 3, "tutorial", 1, "watchCMTime", watched.Ticks);
-				File.WriteAllText(Path.Combine(Play.Data, "expected"), c.due.ToString());
-				Launch.Restart(GetType(), nameof(CheckCM));
-			}
-		}
-		finally
-		{
-			Play.LocalHour(null);
+			Play.RestartAt(c.now, c.watched + " " + c.now + " " + c.due, GetType(), nameof(CheckCM));
 		}
 	}
 
+	// The watch time is the seeded wall time, half past the watched hour, the day before if later.
 	private void CheckCM()
 	{
+		int[] hours = Play.Expected.Take(2).Select(int.Parse).ToArray();
+		DateTime watched = DateTime.Today.AddHours(hours[0] + (hours[0] > hours[1] ? -24 : 0) + 0.5);
+		Play.Seed("StartupCount", 3, "tutorial", 1, "watchCMTime", watched.Ticks);
 		Play.Home();
-		Assert.Equal(File.ReadAllText(Path.Combine(Play.Data, "expected")), Play.Open("SpriteTVMark").ToString());
+		Assert.Equal(Play.Expected[2], Play.Open("SpriteTVMark").ToString());
 	}
 }
