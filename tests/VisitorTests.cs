@@ -20,10 +20,8 @@ public class VisitorTests
 		Assert.Equal(Math.Min(s.GetGiftCount(), 5), s.GetLureCount());
 		Assert.True(Play.Open("Telephone_Mark"));
 		Assert.All(Enumerable.Range(0, s.GetGiftCount()), i => Assert.InRange(s.GetGiftVisitorID(i), 1, 25));
-		if (s.GetLureCount() >= 5)
-		{
-			Assert.Equal("PutVisitItemSprite00", Play.Find<SpriteRenderer>("Lure").sprite.name);
-		}
+		// The lure's sprite is cleared by the first visit after its five uses.
+		Assert.Equal(s.GetGiftCount() > 5 ? "PutVisitItemSprite00" : "PutVisitItemSprite01", Play.Find<SpriteRenderer>("Lure").sprite.name);
 		Play.NoErrors();
 	}
 
