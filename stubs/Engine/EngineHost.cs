@@ -120,22 +120,27 @@ namespace UnityEngine
 		private static void Call(MonoBehaviour b, string name)
 		{
 			MethodInfo method = FindMethod(b.GetType(), name, 0);
-			if (method == null)
+			if (method != null)
 			{
-				return;
-			}
-			try
-			{
-				method.Invoke(b, null);
-			}
-			catch (TargetInvocationException e)
-			{
-				Fail(e.InnerException);
+				Invoke(method, b, null);
 			}
 		}
 
-		// null waits a frame, WaitForSeconds that much game time, a Coroutine until it ends and a
-		// WWW until its download is done.
+		// Calls a script's method; an exception it throws is logged, as in Unity.
+		internal static void Invoke(MethodInfo method, object target, object[] args)
+		{
+			try
+			{
+				method.Invoke(target, args);
+			}
+			catch (TargetInvocationException e)
+			{
+				Fail(e);
+			}
+		}
+
+		// null waits a frame, WaitForSeconds that much game time and a Coroutine until it ends; a
+		// WWW is done when it is made, so it waits a frame as null does.
 		private static bool Ready(Coroutine c)
 		{
 			if (c.owner == null)
@@ -155,10 +160,6 @@ namespace UnityEngine
 			if (c.waitFor is Coroutine child)
 			{
 				return child.done;
-			}
-			if (c.waitFor is WWW www)
-			{
-				return www.isDone;
 			}
 			return true;
 		}

@@ -136,15 +136,7 @@ namespace UnityEngine
 					continue;
 				}
 				received = true;
-				object[] args = method.GetParameters().Length == 0 ? null : new[] { value };
-				try
-				{
-					method.Invoke(behaviour, args);
-				}
-				catch (TargetInvocationException e)
-				{
-					EngineHost.Fail(e.InnerException);
-				}
+				EngineHost.Invoke(method, behaviour, method.GetParameters().Length == 0 ? null : new[] { value });
 			}
 			if (!received)
 			{
@@ -369,11 +361,8 @@ namespace UnityEngine
 		public float y;
 		public float z;
 
-		public Vector3(float x, float y)
+		public Vector3(float x, float y) : this(x, y, 0f)
 		{
-			this.x = x;
-			this.y = y;
-			z = 0f;
 		}
 
 		public Vector3(float x, float y, float z)
