@@ -13,7 +13,7 @@ public class MenuTests
 		Play.Played();
 		Play.Server();
 		File.Copy(Path.Combine(AppContext.BaseDirectory, "cdn", "still_005.png"), Path.Combine(Play.Data, "still_005.png"));
-		Play.Seed("haveStill5", 1, "http://" + Environment.GetEnvironmentVariable("GAME_SERVER") + "/cdn//still_005.png", 1);
+		Play.Seed("haveStill5", 1, "http://" + Environment.GetEnvironmentVariable("GAME_SERVER") + "/cdn/still_005.png", 1);
 		Play.Home();
 		Play.Run("call PressMenu", "call PressAlbum");
 		Assert.Equal((41, "NEW!"), (Rows.Count("itemAlbum"), Play.Label("itemNew5")));

@@ -69,7 +69,7 @@ public class OtherMenuTests
 		SoundPlayerVoiceStand voice = Singleton<SoundPlayerVoiceStand>.instance;
 		Assert.True(voice.playSound("cl03_voice01"));
 		Assert.Contains("[audio] cl03_voice01", Play.Printed);
-		Assert.Equal((true, 0f, 0f), (voice.isPlaying(), voice.GetTime(), voice.GetCurrentVolume()));
+		Assert.Equal((true, 0f, 0f, "cl03_voice01"), (voice.isPlaying(), voice.GetTime(), voice.GetCurrentVolume(), voice.GetSoundName()));
 		Play.Run("frames 60");
 		Assert.Equal("今日は一日ベランダでまったり過ごしますかー", Play.Label("TalkMsg"));
 		Assert.False(voice.isPlaying());
@@ -77,7 +77,9 @@ public class OtherMenuTests
 		Play.Run("frames 30");
 		Assert.True(voice.isPlaying());
 		voice.stopSound();
-		Assert.False(voice.isPlaying());
+		Assert.Equal((false, string.Empty), (voice.isPlaying(), voice.GetSoundName()));
+		voice.playSound("cl03_voice06");
+		Assert.Equal("cl03_voice06", voice.GetSoundName());
 		Assert.False(voice.playSound("cl03_voice99"));
 		Play.NoErrors();
 	}

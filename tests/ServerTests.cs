@@ -68,6 +68,17 @@ public class ServerTests
 		Assert.Equal(1, Play.Save.GetHaveFurniture(28));
 		Assert.EndsWith("人形を入手しました", Play.Label("LabelMsgForDialog"));
 		Play.NoErrors();
+		File.WriteAllText(Path.Combine(Play.Data, "server", "settings.json"), Settings_("", 1, 0));
+		Play.Seed("StartupCount", 14);
+		Launch.Restart(GetType(), nameof(FifteenthStart));
+	}
+
+	// The review was taken on the fifth start: it is not asked for again.
+	private void FifteenthStart()
+	{
+		Play.Home();
+		Play.Run("frames 15");
+		Assert.Equal((1, false), (Play.Save.GetGoneReview(), Play.Open("UI Root_Dialog_TV")));
 	}
 
 	[Fact]
@@ -128,19 +139,23 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void A_still_not_cached_yet_is_downloaded_from_the_cdn_then_shown()
+	public void A_still_not_cached_yet_is_downloaded_from_the_cdn_then_shown_and_one_the_cdn_lacks_is_not()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
-		Play.Seed("haveStill3", 1);
+		Play.Seed("haveStill3", 1, "haveStill4", 1);
+		Play.Server();
+		File.Delete(Path.Combine(Play.Data, "server", "cdn", "still_004.png"));
 		Play.Home();
-		Play.Run("call PressAlbum", "click itemAlbum_3");
+		Play.Run("call PressAlbum", "click itemAlbum_4", "frames 2");
+		Assert.Equal((-1, false, 0), (Play.HomeCtrl.GetDrawStillID(), Play.Open("NowLoading"), PlayerPrefs.GetInt("http://" + Communicate.ipAddress + "/cdn/still_004.png")));
+		Play.Run("click itemAlbum_3");
 		Assert.Equal((-1, true), (Play.HomeCtrl.GetDrawStillID(), Play.Open("NowLoading")));
 		Play.Run("frames 2");
 		Assert.Equal((3, false), (Play.HomeCtrl.GetDrawStillID(), Play.Open("NowLoading")));
 		Assert.True(File.Exists(Path.Combine(Play.Data, "still_003.png")));
-		Assert.Contains("/cdn//still_003.png -> ", string.Join("\n", Play.ServerLog));
-		Assert.Equal(1, PlayerPrefs.GetInt("http://" + Communicate.ipAddress + "/cdn//still_003.png"));
+		Assert.Contains("/cdn/still_003.png -> ", string.Join("\n", Play.ServerLog));
+		Assert.Equal(1, PlayerPrefs.GetInt("http://" + Communicate.ipAddress + "/cdn/still_003.png"));
 		Play.NoErrors();
 	}
 

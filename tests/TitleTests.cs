@@ -44,7 +44,7 @@ public class TitleTests
 		string movie = Singleton<Communicate>.instance.GetMovieFileName();
 		string[] files = new[] { movie }.Concat(Enumerable.Range(1, 40).Select(i => "still_" + i.ToString("000") + ".png")).ToArray();
 		Assert.All(files, f => Assert.True(File.Exists(Path.Combine(Play.Data, f)), f));
-		Assert.Equal(1, PlayerPrefs.GetInt("http://" + Communicate.ipAddress + "/cdn//still_040.png"));
+		Assert.Equal(1, PlayerPrefs.GetInt("http://" + Communicate.ipAddress + "/cdn/still_040.png"));
 		Play.Run("call DialogOkClose");
 		Assert.False(Play.Open("UI Root_Dialog_Ok"));
 		Play.NoErrors();

@@ -856,40 +856,40 @@ public partial class HomeCtrl : MonoBehaviour {
 					objBaseLong.SetActive (false);
 					break;
 				}
+			}
 
-				// skipScrollViewPos keeps the current scroll position for one rebuild only, since
-				// it is cleared right after. Otherwise the list returns to its start, and supply
-				// and makeover use a frame shifted to the right.
-				if (skipScrollViewPos == false) {
-					switch (type) {
-					case 5:
-						objScrollViewGift.transform.localPosition = new Vector3 (objScrollViewGift.transform.localPosition.x, -51);
-						uiPanelGift.clipOffset = new Vector2 (0f, 0f);
-						break;
-					default:
-						if (type == 4 || type == 1) {
-							objScrollView.transform.localPosition = new Vector3 (684, objScrollView.transform.localPosition.y);
-							objArrowL.transform.localPosition = new Vector3 (190.25f, objArrowL.transform.localPosition.y);
-							objArrowR.transform.localPosition = new Vector3 (1176, objArrowR.transform.localPosition.y);
-						} else {
-							objScrollView.transform.localPosition = new Vector3 (-12, objScrollView.transform.localPosition.y);
-							objArrowL.transform.localPosition = new Vector3 (-508.75f, objArrowL.transform.localPosition.y);
-							objArrowR.transform.localPosition = new Vector3 (484, objArrowR.transform.localPosition.y);
-						}
-						uiPanel.clipOffset = new Vector2 (0f, 0f);
-						break;
+			// skipScrollViewPos keeps the current scroll position for one rebuild only, since
+			// it is cleared right after. Otherwise the list returns to its start, and supply
+			// and makeover use a frame shifted to the right.
+			if (skipScrollViewPos == false) {
+				switch (type) {
+				case 5:
+					objScrollViewGift.transform.localPosition = new Vector3 (objScrollViewGift.transform.localPosition.x, -51);
+					uiPanelGift.clipOffset = new Vector2 (0f, 0f);
+					break;
+				default:
+					if (type == 4 || type == 1) {
+						objScrollView.transform.localPosition = new Vector3 (684, objScrollView.transform.localPosition.y);
+						objArrowL.transform.localPosition = new Vector3 (190.25f, objArrowL.transform.localPosition.y);
+						objArrowR.transform.localPosition = new Vector3 (1176, objArrowR.transform.localPosition.y);
+					} else {
+						objScrollView.transform.localPosition = new Vector3 (-12, objScrollView.transform.localPosition.y);
+						objArrowL.transform.localPosition = new Vector3 (-508.75f, objArrowL.transform.localPosition.y);
+						objArrowR.transform.localPosition = new Vector3 (484, objArrowR.transform.localPosition.y);
 					}
+					uiPanel.clipOffset = new Vector2 (0f, 0f);
+					break;
 				}
-				skipScrollViewPos = false;
+			}
+			skipScrollViewPos = false;
 
-				//チュートリアル中の描画調整
-				if (tutorial >= 1 && type == 2) {
-					// The tutorial forces the shop view after the reset above. The panel position
-					// plus the clip offset gives -6414.5 + 6402.5 = -12, the same x as the normal
-					// start, with the contents shifted by the offset.
-					objScrollView.transform.localPosition = new Vector3 (-6414.5f, -51);
-					uiPanel.clipOffset = new Vector2 (6402.5f, 0f);
-				}
+			//チュートリアル中の描画調整
+			if (tutorial >= 1 && type == 2) {
+				// The tutorial forces the shop view after the reset above. The panel position
+				// plus the clip offset gives -6414.5 + 6402.5 = -12, the same x as the normal
+				// start, with the contents shifted by the offset.
+				objScrollView.transform.localPosition = new Vector3 (-6414.5f, -51);
+				uiPanel.clipOffset = new Vector2 (6402.5f, 0f);
 			}
 		}
 	}

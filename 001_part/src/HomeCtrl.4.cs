@@ -451,6 +451,7 @@ public partial class HomeCtrl : MonoBehaviour {
 			
 			//ポイントを加算して
 			Singleton<SystemCtrl>.instance.AddPt (20000);
+			Singleton<SystemCtrl>.instance.SetGoneReview ();
 			
 			string msg = "おつかいポイントを20000pt入手しました";
 			DialogOkOpen(msg);
@@ -593,7 +594,7 @@ public partial class HomeCtrl : MonoBehaviour {
 		
 		path = Application.persistentDataPath + filename;
 		//ネットで取得してくる
-		string url="http://" + Communicate.ipAddress + "/cdn/"+filename;
+		string url="http://" + Communicate.ipAddress + "/cdn"+filename;
 
 		GameObject objLoadingCtrl = GameObject.Find("LoadingCtrl");
 
@@ -624,7 +625,8 @@ public partial class HomeCtrl : MonoBehaviour {
 	}
 	private void drawStill( string path,int stillID)
 	{
-		// ReadAllBytes throws if the file is missing, for example when a download failed.
+		// Nothing is shown while the file is missing, for example when a download failed.
+		if( !File.Exists(path) ) return ;
 		byte[] readBinary = File.ReadAllBytes(path);
 		
 		Singleton<SystemCtrl>.instance.adDraw(false);

@@ -917,7 +917,7 @@ public partial class HomeCtrl : MonoBehaviour {
         }
 
 
-        if (msg.Length > 51)
+        if (this.strTalkMsg.Length > 51)
         {
             this.uiLabelTalkMsg.fontSize = 30;
         }

@@ -114,6 +114,12 @@ public class SoundPlayerVoiceStand
 		this.checkInit();
 		this.audioSrc.loop = true;
 		this.audioSrc.clip = audioClipInfo.clip;
+		// The current clip for GetSoundName, under its name again after stopSound cleared it.
+		this.audioClp = audioClipInfo.clip;
+		if (this.audioClp != null)
+		{
+			this.audioClp.name = audioClipInfo.name;
+		}
 		this.audioSrc.Play();
 		return true;
 	}
@@ -160,6 +166,12 @@ public class SoundPlayerVoiceStand
 		}
 		this.audioSrc.loop = false;
 		this.audioSrc.clip = audioClipInfo.clip;
+		// The current clip for GetSoundName, under its name again after stopSound cleared it.
+		this.audioClp = audioClipInfo.clip;
+		if (this.audioClp != null)
+		{
+			this.audioClp.name = audioClipInfo.name;
+		}
 		this.audioSrc.Play();
 		return true;
 	}

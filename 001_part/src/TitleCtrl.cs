@@ -126,7 +126,7 @@ public class TitleCtrl : MonoBehaviour
 				file = "/still_" + i + ".png";
 			}
 			path = Application.persistentDataPath + file;
-			url = "http://" + Communicate.ipAddress + "/cdn/" + file;
+			url = "http://" + Communicate.ipAddress + "/cdn" + file;
 			Coroutine getContents = base.StartCoroutine(Singleton<Communicate>.instance.GetContents(url));
 			yield return getContents;
 		}
