@@ -188,6 +188,8 @@ public class ServerTests
 		int major = int.Parse(SystemInfo.operatingSystem.Split('.')[0].Split(' ').Last());
 		Assert.Equal(Environment.OSVersion.Version.Major, major);
 		Assert.Equal(major < 5 ? "pv_1024_4m.mp4" : "pv_1024.mp4", comm.GetMovieFileName());
+		SystemInfo.operatingSystem = "Android OS 10 / API-29 (QKQ1.190910.002/V11.0.6.0.QFKMIXM)";
+		Assert.Equal("pv_1024.mp4", comm.GetMovieFileName());
 		Play.NoErrors();
 	}
 

@@ -127,7 +127,7 @@ public class Communicate{
 		if (ui_root == null)
 			return;
 		
-		GameObject collider = ui_root.transform.FindChild("Collider").gameObject;
+		GameObject collider = ui_root.transform.FindChild("Collider")?.gameObject;
 		
 		if (collider == null)
 			return;
@@ -226,6 +226,9 @@ public class Communicate{
 		sess = dataLoginResult.sess;
 		ott = dataLoginResult.ott;
 		cs = dataLoginResult.cs;
+		if (result == 1){
+			sessTime = System.DateTime.Now;	// the session is used again for 30 minutes
+		}
 	}	// Login
 
 
@@ -618,7 +621,8 @@ public class Communicate{
 		mode = mode.Split(new Char[]{'.'})[0]; //バージョンアップ時に、一桁増えるかもしれないので配列で。
 		string[] modeStr = mode.Split(' ');
 		
-		mode = modeStr[modeStr.Length-1];
+		// The first word that is a number: "Android OS 10 / API-29 (QKQ1.190910...)" has no dot after 10.
+		mode = Array.Find(modeStr, s => int.TryParse(s, out _)) ?? "0";
 
 		int nowVer = int.Parse(mode);
 

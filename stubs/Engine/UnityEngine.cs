@@ -493,11 +493,8 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		// "name version", from this machine's OS version, as Unity gives it.
-		public static string operatingSystem
-		{
-			get { return Environment.OSVersion.Platform + " " + Environment.OSVersion.Version; }
-		}
+		// "name version", from this machine's OS version, as Unity gives it; a test may name another device's.
+		public static string operatingSystem = Environment.OSVersion.Platform + " " + Environment.OSVersion.Version;
 	}
 
 	public static class GUI
