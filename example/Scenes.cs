@@ -2,7 +2,7 @@
 // "[-]Parent/Name : Component Component" ("-" starts it hidden, no parent makes a root object);
 // every object the scripts look up by name, with the components they read. Prefabs sit under the
 // hidden root "Prefabs"; sprites and atlases are blank placeholders; the data tables are the
-// TextAssets in 001_part/Resources.
+// TextAssets in Resources.
 using System;
 using System.Collections.Generic;
 using System.Linq;

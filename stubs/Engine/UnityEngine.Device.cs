@@ -97,7 +97,7 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		// The Resources folder beside the program (the example copies 001_part/Resources there).
+		// The Resources folder beside the program (the example copies the project's Resources folder there).
 		private static string Folder
 		{
 			get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
