@@ -7,7 +7,7 @@ using Xunit;
 public class HomeStartTests
 {
 	[Fact]
-	public void J3_start_puts_the_saved_room_together_and_starts_ads_and_the_tutorial()
+	public void Start_puts_the_saved_room_together_and_starts_ads_and_the_tutorial()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Home();
@@ -37,7 +37,7 @@ public class HomeStartTests
 	}
 
 	[Fact]
-	public void J4_first_play_runs_the_tutorial_until_the_plant_is_bought_and_not_again()
+	public void First_play_runs_the_tutorial_until_the_plant_is_bought_and_not_again()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Home();
@@ -72,7 +72,7 @@ public class HomeStartTests
 	}
 
 	[Fact]
-	public void J7_the_menu_opens_and_closes_but_not_during_the_tutorial()
+	public void The_menu_opens_and_closes_but_not_during_the_tutorial()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Home();
@@ -97,7 +97,7 @@ public class HomeStartTests
 	}
 
 	[Fact]
-	public void J22_background_frame_and_music_follow_the_hour()
+	public void Background_frame_and_music_follow_the_hour()
 	{
 		if (Launch.Fresh(this)) return;
 		var zones = new (int hour, string bg, string frame, string bgm)[]

@@ -7,7 +7,7 @@ using Xunit;
 public class MenuTests
 {
 	[Fact]
-	public void J12_the_album_plays_the_movie_and_shows_an_owned_still_until_a_tap()
+	public void The_album_plays_the_movie_and_shows_an_owned_still_until_a_tap()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
@@ -35,7 +35,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J15_gifts_are_listed_then_paid_all_at_once()
+	public void Gifts_are_listed_then_paid_all_at_once()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();

@@ -5,7 +5,7 @@ using Xunit;
 public class OtherMenuTests
 {
 	[Fact]
-	public void J20_the_other_menu_opens_its_pages_and_counts_the_taps_on_the_server()
+	public void The_other_menu_opens_its_pages_and_counts_the_taps_on_the_server()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
@@ -39,7 +39,7 @@ public class OtherMenuTests
 	}
 
 	[Fact]
-	public void J21_the_manual_turns_its_pages_as_they_are_dragged()
+	public void The_manual_turns_its_pages_as_they_are_dragged()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
@@ -61,7 +61,7 @@ public class OtherMenuTests
 	}
 
 	[Fact]
-	public void J23_the_character_voice_plays_its_line_and_shows_its_text()
+	public void The_character_voice_plays_its_line_and_shows_its_text()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
@@ -85,7 +85,7 @@ public class OtherMenuTests
 	}
 
 	[Fact]
-	public void J25_notices_and_the_collider_show_on_the_UI_Root()
+	public void Notices_and_the_collider_show_on_the_UI_Root()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();

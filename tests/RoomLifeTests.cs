@@ -7,7 +7,7 @@ using Xunit;
 public class RoomLifeTests
 {
 	[Fact]
-	public void J16_a_fed_cat_reacts_and_a_hungry_one_is_fed_for_pt()
+	public void A_fed_cat_reacts_and_a_hungry_one_is_fed_for_pt()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
@@ -51,7 +51,7 @@ public class RoomLifeTests
 	}
 
 	[Fact]
-	public void J17_dust_after_seven_hours_and_six_seconds_of_cleaning()
+	public void Dust_after_seven_hours_and_six_seconds_of_cleaning()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
@@ -82,7 +82,7 @@ public class RoomLifeTests
 	}
 
 	[Fact]
-	public void J18_each_slot_talks_with_the_placed_item_comment_of_the_character_typed_out()
+	public void Each_slot_talks_with_the_placed_item_comment_of_the_character_typed_out()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
@@ -115,7 +115,7 @@ public class RoomLifeTests
 	}
 
 	[Fact]
-	public void J19_the_TV_shows_its_notice_once_then_plays_the_movie_or_a_CM_for_a_visit_item()
+	public void The_TV_shows_its_notice_once_then_plays_the_movie_or_a_CM_for_a_visit_item()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();

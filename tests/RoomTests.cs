@@ -10,7 +10,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J8_the_shop_sells_visit_items_and_furniture_for_pt()
+	public void The_shop_sells_visit_items_and_furniture_for_pt()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
@@ -35,7 +35,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J9_makeover_places_owned_furniture_and_the_power_and_visitor_wait_follow()
+	public void Makeover_places_owned_furniture_and_the_power_and_visitor_wait_follow()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
@@ -68,7 +68,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J10_supply_places_a_visit_item_from_stock_and_renews_it()
+	public void Supply_places_a_visit_item_from_stock_and_renews_it()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
@@ -94,7 +94,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J11_change_character_switches_the_model_and_ignores_taps_while_it_loads()
+	public void Change_character_switches_the_model_and_ignores_taps_while_it_loads()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();

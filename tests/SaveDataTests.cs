@@ -8,7 +8,7 @@ public class SaveDataTests
 	private static readonly DateTime When = new DateTime(2026, 3, 4, 5, 6, 7, DateTimeKind.Local);
 
 	[Fact]
-	public void J24_every_value_survives_a_restart_and_the_first_start_sets_the_starters()
+	public void Every_value_survives_a_restart_and_the_first_start_sets_the_starters()
 	{
 		if (Launch.Fresh(this)) return;
 		SystemCtrl s = Play.Save;

@@ -23,7 +23,7 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void J5_a_first_start_registers_later_ones_log_in_and_every_fifth_asks_for_a_review_or_a_pre_registration()
+	public void A_first_start_registers_later_ones_log_in_and_every_fifth_asks_for_a_review_or_a_pre_registration()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Server(Settings_("", 1, 0));
@@ -109,7 +109,7 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void J6_the_ticker_fades_in_scrolls_and_cycles_through_the_announcements()
+	public void The_ticker_fades_in_scrolls_and_cycles_through_the_announcements()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Server(Settings_("\"一つ目のお知らせ\",\"二つ目のお知らせ\"", 0, 0));
@@ -160,7 +160,7 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void J26_the_other_server_calls_and_the_checksums()
+	public void The_other_server_calls_and_the_checksums()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();

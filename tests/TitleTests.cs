@@ -6,7 +6,7 @@ using Xunit;
 public class TitleTests
 {
 	[Fact]
-	public void J1_the_first_start_hides_White_and_later_starts_hide_Text()
+	public void The_first_start_hides_White_and_later_starts_hide_Text()
 	{
 		if (Launch.Fresh(this)) return;
 		Player.Load("title");
@@ -26,7 +26,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void J2_repair_downloads_the_movie_and_the_40_stills_into_the_data_folder()
+	public void Repair_downloads_the_movie_and_the_40_stills_into_the_data_folder()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Server();

@@ -6,7 +6,7 @@ using Xunit;
 public class VisitorTests
 {
 	[Fact]
-	public void J13_visitors_come_on_schedule_leave_gifts_and_use_up_the_lure()
+	public void Visitors_come_on_schedule_leave_gifts_and_use_up_the_lure()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
@@ -46,7 +46,7 @@ public class VisitorTests
 	}
 
 	[Fact]
-	public void J14_a_shown_visitor_answers_a_tap_with_pt_or_with_its_next_still()
+	public void A_shown_visitor_answers_a_tap_with_pt_or_with_its_next_still()
 	{
 		if (Launch.Fresh(this)) return;
 		Play.Played();
