@@ -144,8 +144,7 @@ public class Communicate{
 
 
 	public IEnumerator Resist() {
-		int platform_id = 0;
-		platform_id = 2; // Androidの場合は 2
+		int platform_id = 2; // Androidの場合は 2
 		result = 0;
 		err_cd = 0;
 
@@ -158,13 +157,13 @@ public class Communicate{
 
 		WWWForm wwwForm = new WWWForm();
 		guid = Guid.NewGuid().ToString();
-		wwwForm.AddField("guid", guid.ToString());
+		wwwForm.AddField("guid", guid);
 		wwwForm.AddField("platform_id", platform_id);
 		wwwForm.AddField("version", version);
 		
-		string jsonQuery = JsonMapper.ToJson(new DataResistQuery{ guid=guid.ToString(), platform_id=platform_id, version=version });
+		string jsonQuery = JsonMapper.ToJson(new DataResistQuery{ guid=guid, platform_id=platform_id, version=version });
 		
-		wwwForm.AddField("cs", makeChksum(jsonQuery.ToString()) );
+		wwwForm.AddField("cs", makeChksum(jsonQuery) );
 		WWW gettext = new WWW( urlResist, wwwForm );
 
 		yield return gettext;
@@ -213,7 +212,7 @@ public class Communicate{
 		wwwFormLogin.AddField("intelligence", intelligence);
 		
 		string jsonQuery = JsonMapper.ToJson(new DataLoginQuery{guid = PlayerPrefs.GetString("guid"), version = version, intelligence = intelligence});
-		wwwFormLogin.AddField("cs", makeChksum(jsonQuery.ToString()));
+		wwwFormLogin.AddField("cs", makeChksum(jsonQuery));
 		
 		WWW gettext = new WWW(urlLogin, wwwFormLogin);
 		yield return gettext;
@@ -273,7 +272,7 @@ public class Communicate{
 		
 		string jsonQuery = JsonMapper.ToJson(new DataGamehomeQuery{ sess = sess, ott = ott, version = version });
 		
-		wwwForm.AddField("cs", makeChksum(jsonQuery.ToString()));
+		wwwForm.AddField("cs", makeChksum(jsonQuery));
 		WWW gettext = new WWW(url, wwwForm);
 		
 		yield return gettext;
@@ -343,7 +342,7 @@ public class Communicate{
 		
 		string jsonQuery = JsonMapper.ToJson(new DataGetPopupOnOffQuery{ sess = sess, ott = ott, version = version });
 		
-		wwwForm.AddField("cs", makeChksum(jsonQuery.ToString()));
+		wwwForm.AddField("cs", makeChksum(jsonQuery));
 		WWW gettext = new WWW(url, wwwForm);
 		
 		yield return gettext;
@@ -384,7 +383,7 @@ public class Communicate{
 		wwwForm.AddField("version", version);
 
 		string jsonQuery = JsonMapper.ToJson(new DataSetGoalQuery{ sess = sess, ott = ott, version = version });
-		wwwForm.AddField("cs", makeChksum(jsonQuery.ToString()));
+		wwwForm.AddField("cs", makeChksum(jsonQuery));
 		WWW gettext = new WWW(url, wwwForm);
 		yield return gettext;
 		JsonData data = JsonMapper.ToObject(gettext.text);
@@ -413,7 +412,7 @@ public class Communicate{
 		wwwForm.AddField("have_album", albumCount);
 
 		string jsonQuery = JsonMapper.ToJson(new DataSetHaveAlbumQuery{ sess = sess, ott = ott, version = version, have_album = albumCount});
-		wwwForm.AddField("cs", makeChksum(jsonQuery.ToString()));
+		wwwForm.AddField("cs", makeChksum(jsonQuery));
 		WWW gettext = new WWW(url, wwwForm);
 		yield return gettext;
 		JsonData data = JsonMapper.ToObject(gettext.text);
@@ -444,7 +443,7 @@ public class Communicate{
 		wwwForm.AddField("cnt", 1);
 		
 		string jsonQuery = JsonMapper.ToJson(new DataSetTapCntQuery{ sess = sess, ott = ott, version = version, type_cd=type_cd, cnt=1});
-		wwwForm.AddField("cs", makeChksum(jsonQuery.ToString()));
+		wwwForm.AddField("cs", makeChksum(jsonQuery));
 		WWW gettext = new WWW(url, wwwForm);
 		yield return gettext;
 		JsonData data = JsonMapper.ToObject(gettext.text);
@@ -525,7 +524,7 @@ public class Communicate{
 	    int SEQ_INCREMENT = 0x0d;	// 13
       	int SEQ_BASE = 0x25f5;	// 9717
       	int seq_supply = 0;
-      	int iStr_encoded_json_length = str_encoded_json.ToString().Length;
+      	int iStr_encoded_json_length = str_encoded_json.Length;
 
       	//文字列の合計をとる
       	char[] temp_char = str_encoded_json.ToCharArray();
@@ -539,7 +538,7 @@ public class Communicate{
       	int key_value0 = ( temp_char[0] - 0x30 ) * 16 + temp_char[6] - 0x30;
       	int key_value1 = ( temp_char[1] - 0x30 ) * 16 * 16 * 16 + ( temp_char[2] - 0x30 ) * 16 * 16;
 
-      	seq_supply = seq_supply + ( key_value0 * 0x0d + SEQ_BASE );
+      	seq_supply = seq_supply + ( key_value0 * SEQ_INCREMENT + SEQ_BASE );
 
       	seq_supply = seq_supply & 0xffff;
     	//(seq_supply、ユーザが送ってきた、POSTされた文字列)チェック
@@ -562,8 +561,6 @@ public class Communicate{
 		int SEQ_INCREMENT = 0x0B;	// 11
 		int SEQ_BASE = 0x2327;	// 8999
 
-		string resultString;
-
 		// -小文字16進4桁のランダムなkey を上位2桁と末位2桁と最後にintへ変換）key seedを上位2桁と末位2桁生成
 		int key_base = UnityEngine.Random.Range (0, 65536);	//文字列の合計に影響する。
 		int key_seed = UnityEngine.Random.Range (0, 65536);	//文字列の合計には影響しない。
@@ -581,9 +578,7 @@ public class Communicate{
 		csum = csum ^ SEQ_INIT;
 
 		// key_baseの末位2桁をint変換してSEQ_INCREMENTを掛けて、SEQ_BASEたす。
-		int temp = 0;
-
-		temp = (key_base & 0xff) * SEQ_INCREMENT + SEQ_BASE;
+		int temp = (key_base & 0xff) * SEQ_INCREMENT + SEQ_BASE;
 
 		temp = temp & 0xffff;
 
@@ -608,9 +603,7 @@ public class Communicate{
 		result |= temp << 12;
 
 		// 16進数に変換
-		resultString = result.ToString("X8");
-		                               
-      	return resultString;
+		return result.ToString("X8");
 	}	// makeChksum
 
 
