@@ -323,7 +323,7 @@ public partial class HomeCtrl : MonoBehaviour
 			// 10021 is 10000 plus 21, so this limits the shop to that one item.
 			if (Singleton<SystemCtrl>.instance.GetHaveFurniture(21) <= 0 && this.sortedShopItem[int.Parse(gameObject.name.Substring(num + 1))] != 10021)
 			{
-				this.SetTalkMsg("（鉢植えを買ってみようかな……）");
+				this.SetTalkMsg(strBuyForcePlant);
 				return;
 			}
 			// Shop IDs below 10000 are supplies. From 10000 up they are furniture, and the
@@ -398,7 +398,7 @@ public partial class HomeCtrl : MonoBehaviour
 		// In tutorial step 1 the list cannot be closed; only the hint is shown.
 		if (this.tutorial == 1)
 		{
-			this.SetTalkMsg("（鉢植えを買ってみようかな……）");
+			this.SetTalkMsg(strBuyForcePlant);
 			return;
 		}
 		this.setMenuImage(0);

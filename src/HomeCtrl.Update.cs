@@ -516,8 +516,8 @@ public partial class HomeCtrl:MonoBehaviour
 				float	scaleX = objTelephoneMark.transform.localScale.x;
 				scaleX += fTm;
 				objTelephoneMark.transform.localScale = new Vector3(scaleX , scaleX);
-				// Pulses between 2.2 and waitTalkAfter at 0.01 per frame.
-				if(scaleX >= waitTalkAfter){
+				// Pulses between 2.2 and 2.5 at 0.01 per frame.
+				if(scaleX >= 2.5f){
 					telephoneTweenDir = -1;
 				}
 			}else{
