@@ -58,9 +58,9 @@ public partial class HomeCtrl : MonoBehaviour {
 				for (int i = 0; i < 15; i++) {
 					GameObject instItemStarFP = null;
 					if (Singleton<SystemCtrl>.instance.GetPutItemPowerSum () >= i + 1) {
-						instItemStarFP = (GameObject)Instantiate (PrefabItemStar);
+						instItemStarFP = Instantiate (PrefabItemStar);
 					} else {
-						instItemStarFP = (GameObject)Instantiate (PrefabItemStarEmpty);
+						instItemStarFP = Instantiate (PrefabItemStarEmpty);
 					}
 					UISprite uiSpriteStarFP = instItemStarFP.GetComponent<UISprite> ();
 					uiSpriteStarFP.depth = 10000 + 4;
@@ -220,7 +220,7 @@ public partial class HomeCtrl : MonoBehaviour {
 				for (int i = 0; i < Singleton<SystemCtrl>.instance.GetGiftCount (); i++) {
 					//※1 ボタン部分
 
-					GameObject instItemGiftIcon = (GameObject)Instantiate (PrefabItemGiftIcon);
+					GameObject instItemGiftIcon = Instantiate (PrefabItemGiftIcon);
 					UIDragScrollView uiDragScrollView = instItemGiftIcon.GetComponent<UIDragScrollView> ();
 					uiDragScrollView.scrollView = objScrollViewGift.GetComponent<UIScrollView> ();
 					UISprite uiSpriteGiftFace = instItemGiftIcon.GetComponent<UISprite> ();
@@ -246,7 +246,7 @@ public partial class HomeCtrl : MonoBehaviour {
 
 					//※2 詳細部分
 
-					GameObject instItemGiftDetail = (GameObject)Instantiate (PrefabItemGiftDetail);
+					GameObject instItemGiftDetail = Instantiate (PrefabItemGiftDetail);
 					uiDragScrollView = instItemGiftDetail.GetComponent<UIDragScrollView> ();
 					uiDragScrollView.scrollView = objScrollViewGift.GetComponent<UIScrollView> ();
 					uiSpriteGiftFace =	instItemGiftDetail.GetComponent<UISprite> ();
@@ -265,7 +265,7 @@ public partial class HomeCtrl : MonoBehaviour {
 
 					//※3 名前
 
-					GameObject instItemGiftName = (GameObject)Instantiate (PrefabItemLabel);
+					GameObject instItemGiftName = Instantiate (PrefabItemLabel);
 					uiDragScrollView = instItemGiftName.GetComponent<UIDragScrollView> ();
 					uiDragScrollView.scrollView = objScrollViewGift.GetComponent<UIScrollView> ();
 					UILabel uiLabelGiftStatus = instItemGiftName.GetComponent<UILabel> ();
@@ -288,7 +288,7 @@ public partial class HomeCtrl : MonoBehaviour {
 						
 					//※4 ポイント
 
-					GameObject instItemGiftPoint = (GameObject)Instantiate (PrefabItemLabel);
+					GameObject instItemGiftPoint = Instantiate (PrefabItemLabel);
 					uiDragScrollView = instItemGiftPoint.GetComponent<UIDragScrollView> ();
 					uiDragScrollView.scrollView = objScrollViewGift.GetComponent<UIScrollView> ();
 					uiLabelGiftStatus = instItemGiftPoint.GetComponent<UILabel> ();
@@ -309,7 +309,7 @@ public partial class HomeCtrl : MonoBehaviour {
 
 					//※5 観覧回数
 
-					GameObject instItemGiftVisiCount = (GameObject)Instantiate (PrefabItemLabel);
+					GameObject instItemGiftVisiCount = Instantiate (PrefabItemLabel);
 					uiDragScrollView = instItemGiftVisiCount.GetComponent<UIDragScrollView> ();
 					uiDragScrollView.scrollView = objScrollViewGift.GetComponent<UIScrollView> ();
 					uiLabelGiftStatus = instItemGiftVisiCount.GetComponent<UILabel> ();
@@ -413,7 +413,7 @@ public partial class HomeCtrl : MonoBehaviour {
 							}
 						}
 
-						GameObject instItem = (GameObject)Instantiate (PrefabItem);
+						GameObject instItem = Instantiate (PrefabItem);
 						UIDragScrollView uiDragScrollView = instItem.GetComponent<UIDragScrollView> ();
 						uiDragScrollView.scrollView = objScrollView.GetComponent<UIScrollView> ();
 						UISprite uiSpriteItem = instItem.GetComponent<UISprite> ();
@@ -541,7 +541,7 @@ public partial class HomeCtrl : MonoBehaviour {
 
 						//Makeoverアイコンの場合は装着表記を入れる
 						if (useSetting) {
-							GameObject instItemSetting = (GameObject)Instantiate (PrefabItemStar);
+							GameObject instItemSetting = Instantiate (PrefabItemStar);
 							uiDragScrollView = instItemSetting.GetComponent<UIDragScrollView> ();
 							uiDragScrollView.scrollView = objScrollView.GetComponent<UIScrollView> ();
 							uiSpriteItem = instItemSetting.GetComponent<UISprite> ();
@@ -556,7 +556,7 @@ public partial class HomeCtrl : MonoBehaviour {
 						}
 
 						//本体アイコンを表示する
-						GameObject instItemImage = (GameObject)Instantiate (PrefabItemImage);
+						GameObject instItemImage = Instantiate (PrefabItemImage);
 						uiDragScrollView = instItemImage.GetComponent<UIDragScrollView> ();
 						uiDragScrollView.scrollView = objScrollView.GetComponent<UIScrollView> ();
 						uiSpriteItem = instItemImage.GetComponent<UISprite> ();
@@ -644,7 +644,7 @@ public partial class HomeCtrl : MonoBehaviour {
 						instItemImage.name = "itemImage" + itemCount;
 
 						//アイテム価格
-						GameObject instItemPrice = (GameObject)Instantiate (PrefabItemLabel);
+						GameObject instItemPrice = Instantiate (PrefabItemLabel);
 						uiDragScrollView = instItemPrice.GetComponent<UIDragScrollView> ();
 						uiDragScrollView.scrollView = objScrollView.GetComponent<UIScrollView> ();
 						UILabel uiLabelItem = instItemPrice.GetComponent<UILabel> ();
@@ -723,7 +723,7 @@ public partial class HomeCtrl : MonoBehaviour {
 									// The album's first entry never gets a NEW mark. Others get it
 									// once owned but not yet viewed.
 									if (itemCount > 0) {
-										GameObject instItemNew = (GameObject)Instantiate (PrefabItemLabel);
+										GameObject instItemNew = Instantiate (PrefabItemLabel);
 										uiDragScrollView = instItemNew.GetComponent<UIDragScrollView> ();
 										uiDragScrollView.scrollView = objScrollView.GetComponent<UIScrollView> ();
 										uiLabelItem = instItemNew.GetComponent<UILabel> ();
@@ -748,7 +748,7 @@ public partial class HomeCtrl : MonoBehaviour {
 							break;
 						case 2:
 							//Nameを与える
-							GameObject instItemName = (GameObject)Instantiate (PrefabItemLabel);
+							GameObject instItemName = Instantiate (PrefabItemLabel);
 							uiDragScrollView = instItemName.GetComponent<UIDragScrollView> ();
 							uiDragScrollView.scrollView = objScrollView.GetComponent<UIScrollView> ();
 							uiLabelItem = instItemName.GetComponent<UILabel> ();
@@ -767,7 +767,7 @@ public partial class HomeCtrl : MonoBehaviour {
 							instItemName.name = "itemName" + itemCount;
 
 							//Categoryを名前の下に入れる
-							GameObject instItemCategory = (GameObject)Instantiate (PrefabItemLabel);
+							GameObject instItemCategory = Instantiate (PrefabItemLabel);
 							uiDragScrollView = instItemCategory.GetComponent<UIDragScrollView> ();
 							uiDragScrollView.scrollView = objScrollView.GetComponent<UIScrollView> ();
 							uiLabelItem = instItemCategory.GetComponent<UILabel> ();
@@ -805,7 +805,7 @@ public partial class HomeCtrl : MonoBehaviour {
 							instItemCategory.name = "itemCategory" + itemCount;
 							break;
 						case 1:
-							instItemName = (GameObject)Instantiate (PrefabItemLabel);
+							instItemName = Instantiate (PrefabItemLabel);
 							uiDragScrollView = instItemName.GetComponent<UIDragScrollView> ();
 							uiDragScrollView.scrollView = objScrollView.GetComponent<UIScrollView> ();
 							uiLabelItem = instItemName.GetComponent<UILabel> ();
@@ -822,7 +822,7 @@ public partial class HomeCtrl : MonoBehaviour {
 						//アイテムの得点
 						if(useStarIndex >= 1){
 							for (int k = 0; k < furniture [useStarIndex].power; k++) {
-								GameObject instItemStar = (GameObject)Instantiate (PrefabItemStar);
+								GameObject instItemStar = Instantiate (PrefabItemStar);
 								uiDragScrollView = instItemStar.GetComponent<UIDragScrollView> ();
 								uiDragScrollView.scrollView = objScrollView.GetComponent<UIScrollView> ();
 								uiSpriteItem = instItemStar.GetComponent<UISprite> ();

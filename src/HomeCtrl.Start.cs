@@ -109,7 +109,7 @@ public partial class HomeCtrl : MonoBehaviour
 					// RemoveEmptyEntries also drops empty cells, so one blank cell shifts every
 					// later column left.
 					rowStr = lineStr[i].Split(sepaComma, SplitOptions);
-					visitor[i - 1].name = rowStr[0].ToString();
+					visitor[i - 1].name = rowStr[0];
 					// Frequency 0 to 5 files the visitor under rank E, D, C, B, A or S. Any other
 					// value puts it in no rank list. Each list has 26 slots.
 					visitor[i - 1].frequency = int.Parse(rowStr[1]);
@@ -188,8 +188,8 @@ public partial class HomeCtrl : MonoBehaviour
 					furniture[i - 1] = new Furniture();
 					rowStr = lineStr[i].Split(sepaComma, SplitOptions);
 					furniture[i - 1].sortNo = int.Parse(rowStr[0]);
-					furniture[i - 1].name = rowStr[1].ToString();
-					furniture[i - 1].text = rowStr[2].ToString();
+					furniture[i - 1].name = rowStr[1];
+					furniture[i - 1].text = rowStr[2];
 					furniture[i - 1].power = int.Parse(rowStr[3]);
 					furniture[i - 1].point = int.Parse(rowStr[4]);
 					furniture[i - 1].price = int.Parse(rowStr[5]);
@@ -202,7 +202,7 @@ public partial class HomeCtrl : MonoBehaviour
 					int cnt = 6;
 					// Columns 6 and 7 become the two comment lines.
 					for (j = 0; j < 2; j++) {
-						furniture[i - 1].comment[j] = rowStr[cnt].ToString();++cnt;
+						furniture[i - 1].comment[j] = rowStr[cnt];++cnt;
 					}
 				}
 			}
@@ -226,7 +226,7 @@ public partial class HomeCtrl : MonoBehaviour
 					visitItem[i - 1] = new VisitItem();
 					rowStr = lineStr[i].Split(sepaComma, SplitOptions);
 					visitItem[i - 1].sortNo = int.Parse(rowStr[0]);
-					visitItem[i - 1].name = rowStr[1].ToString();
+					visitItem[i - 1].name = rowStr[1];
 					visitItem[i - 1].durationCount = int.Parse(rowStr[2]);
 					visitItem[i - 1].specialTarget = int.Parse(rowStr[3]);
 					visitItem[i - 1].specialValue = int.Parse(rowStr[4]);
@@ -235,7 +235,7 @@ public partial class HomeCtrl : MonoBehaviour
 					visitItem[i - 1].notForSale = int.Parse(rowStr[7]);
 					// Columns 8 and 9 hold the two comment lines, so each row needs 10 columns.
 					for (j = 0; j < 2; j++) {
-						visitItem[i - 1].comment[j] = rowStr[8 + j].ToString();
+						visitItem[i - 1].comment[j] = rowStr[8 + j];
 					}
 				}
 			}
@@ -308,7 +308,7 @@ public partial class HomeCtrl : MonoBehaviour
 				{
 					album[i - 1] = new Album();
 					rowStr = lineStr[i].Split(sepaComma, SplitOptions);
-					album[i - 1].name = rowStr[0].ToString();
+					album[i - 1].name = rowStr[0];
 				}
 			}
 		}

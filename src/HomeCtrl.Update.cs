@@ -426,7 +426,7 @@ public partial class HomeCtrl:MonoBehaviour
 							// each pass of the outer loop covers one missed slot. After a long
 							// absence, one check can bring several visitors and several gifts in a
 							// row.
-							Singleton<SystemCtrl>.instance.SetVisitTime(Singleton<SystemCtrl>.instance.GetCoolDownTime().AddSeconds((double)Singleton<SystemCtrl>.instance.GetCoolDownSec()));
+							Singleton<SystemCtrl>.instance.SetVisitTime(Singleton<SystemCtrl>.instance.GetCoolDownTime().AddSeconds(Singleton<SystemCtrl>.instance.GetCoolDownSec()));
 							spriteRendererVisitor.sprite = VisitorSprite[tmpVisiter];
 							continueLoop = true;
 							visitorAlpha = 0f;

@@ -489,7 +489,7 @@ public partial class HomeCtrl : MonoBehaviour {
             }
         }
 
-        GameObject objMsgYesNoDialog = (GameObject)Instantiate(PrefabLabelMsg);
+        GameObject objMsgYesNoDialog = Instantiate(PrefabLabelMsg);
         {
             UILabel uiLabelYesNoDialog = objMsgYesNoDialog.GetComponent<UILabel>();
             // Depth 11002 draws the text above the dialog body.
@@ -625,7 +625,7 @@ public partial class HomeCtrl : MonoBehaviour {
             }
         }
 
-        GameObject objMsgDialogBasic = (GameObject)Instantiate(PrefabLabelMsg);
+        GameObject objMsgDialogBasic = Instantiate(PrefabLabelMsg);
         {
             UILabel uiLabelDialogBasic = objMsgDialogBasic.GetComponent<UILabel>();
             uiLabelDialogBasic.depth = 11002;
@@ -661,7 +661,7 @@ public partial class HomeCtrl : MonoBehaviour {
             }
         }
 
-        GameObject objMsgDialogOk = (GameObject)Instantiate(PrefabLabelMsg);
+        GameObject objMsgDialogOk = Instantiate(PrefabLabelMsg);
         {
             UILabel uiLabelDialogOk = objMsgDialogOk.GetComponent<UILabel>();
             uiLabelDialogOk.depth = 11002;

@@ -384,7 +384,7 @@ public class SystemCtrl
 
 	public double GetCoolDownSec()
 	{
-		return (double)this.coolDownSec;
+		return this.coolDownSec;
 	}
 
 	public void SetCoolDownSec(int value)
@@ -537,7 +537,7 @@ public class SystemCtrl
 		{
 			num += this.putItemPower[i];
 		}
-		double num2 = 10000f / (float)this.visitorFactor * 1f - (float)num * 4f;
+		double num2 = 10000f / this.visitorFactor * 1f - num * 4f;
 		if (num2 < 60.0)
 		{
 			num2 = 60.0;
