@@ -95,10 +95,10 @@ public class SystemCtrl
 		}
 		this.lureCount = PlayerPrefs.GetInt("lureCount");
 		this.putVisitItem = PlayerPrefs.GetInt("putVisitItem");
-		string @string = PlayerPrefs.GetString("putVisitItemTime");
-		if (@string != string.Empty)
+		string putVisitItemTimeText = PlayerPrefs.GetString("putVisitItemTime");
+		if (putVisitItemTimeText != string.Empty)
 		{
-			this.putVisitItemTime = DateTime.FromBinary(Convert.ToInt64(@string));
+			this.putVisitItemTime = DateTime.FromBinary(Convert.ToInt64(putVisitItemTimeText));
 		}
 		else
 		{
@@ -112,10 +112,10 @@ public class SystemCtrl
 			this.viewStill[j] = PlayerPrefs.GetInt("viewStill" + j);
 		}
 		this.coolDownSec = PlayerPrefs.GetInt("coolDownSec");
-		string string2 = PlayerPrefs.GetString("coolDonwTime");
-		if (string2 != string.Empty)
+		string coolDownTimeText = PlayerPrefs.GetString("coolDonwTime");
+		if (coolDownTimeText != string.Empty)
 		{
-			this.coolDownTime = DateTime.FromBinary(Convert.ToInt64(string2));
+			this.coolDownTime = DateTime.FromBinary(Convert.ToInt64(coolDownTimeText));
 		}
 		else
 		{
@@ -139,10 +139,10 @@ public class SystemCtrl
 			this.putItemPower[m] = 0;
 		}
 		this.visiter = PlayerPrefs.GetInt("visiter");
-		string string3 = PlayerPrefs.GetString("visitTime");
-		if (string3 != string.Empty)
+		string visitTimeText = PlayerPrefs.GetString("visitTime");
+		if (visitTimeText != string.Empty)
 		{
-			this.visitTime = DateTime.FromBinary(Convert.ToInt64(string3));
+			this.visitTime = DateTime.FromBinary(Convert.ToInt64(visitTimeText));
 		}
 		else
 		{
@@ -154,30 +154,29 @@ public class SystemCtrl
 		{
 			this.haveVisitItem[n] = PlayerPrefs.GetInt("haveVisitItem" + n);
 		}
-		for (int num = 0; num < 51; num++)
+		for (int i = 0; i < 51; i++)
 		{
-			this.haveFurniture[num] = PlayerPrefs.GetInt("haveFurniture" + num);
+			this.haveFurniture[i] = PlayerPrefs.GetInt("haveFurniture" + i);
 		}
 		this.stand = PlayerPrefs.GetInt("stand");
 		this.putItem = new int[5];
-		for (int num2 = 0; num2 < 5; num2++)
+		for (int i = 0; i < 5; i++)
 		{
-			string text = "putItem" + num2;
-			this.putItem[num2] = PlayerPrefs.GetInt(text);
+			this.putItem[i] = PlayerPrefs.GetInt("putItem" + i);
 		}
-		string string4 = PlayerPrefs.GetString("watchCMTime");
-		if (string4 != string.Empty)
+		string watchCMTimeText = PlayerPrefs.GetString("watchCMTime");
+		if (watchCMTimeText != string.Empty)
 		{
-			this.watchCMTime = DateTime.FromBinary(Convert.ToInt64(string4));
+			this.watchCMTime = DateTime.FromBinary(Convert.ToInt64(watchCMTimeText));
 		}
 		else
 		{
 			this.SetWatchCMTime(DateTime.Now.AddHours(-24.0));
 		}
-		string string5 = PlayerPrefs.GetString("catEatTime");
-		if (string5 != string.Empty)
+		string catEatTimeText = PlayerPrefs.GetString("catEatTime");
+		if (catEatTimeText != string.Empty)
 		{
-			this.catEatTime = DateTime.FromBinary(Convert.ToInt64(string5));
+			this.catEatTime = DateTime.FromBinary(Convert.ToInt64(catEatTimeText));
 			this.catStamina = PlayerPrefs.GetInt("catStamina");
 		}
 		else
@@ -185,10 +184,10 @@ public class SystemCtrl
 			this.SetCatEatTime();
 			this.SetCatStamina(19);
 		}
-		string string6 = PlayerPrefs.GetString("cleanTime");
-		if (string6 != string.Empty)
+		string cleanTimeText = PlayerPrefs.GetString("cleanTime");
+		if (cleanTimeText != string.Empty)
 		{
-			this.cleanTime = DateTime.FromBinary(Convert.ToInt64(string6));
+			this.cleanTime = DateTime.FromBinary(Convert.ToInt64(cleanTimeText));
 		}
 		else
 		{
@@ -211,10 +210,9 @@ public class SystemCtrl
 		init = PlayerPrefs.GetInt("init");
 		guid = PlayerPrefs.GetString("guid");
 
-		for (int num3 = 0; num3 < 16; num3++)
+		for (int i = 0; i < 16; i++)
 		{
-			string key = "trophie" + num3;
-			trophie[num3] = PlayerPrefs.GetInt(key);
+			trophie[i] = PlayerPrefs.GetInt("trophie" + i);
 		}
         
 		Application.targetFrameRate = 30;
@@ -417,12 +415,12 @@ public class SystemCtrl
 
 	public int GetGiftRecordTotal()
 	{
-		int num = 0;
+		int total = 0;
 		for (int i = 0; i < 26; i++)
 		{
-			num += this.giftRecord[i];
+			total += this.giftRecord[i];
 		}
-		return num + this.giftCount;
+		return total + this.giftCount;
 	}
 
 	public int GetGiftRecord(int visitorID)
@@ -436,7 +434,7 @@ public class SystemCtrl
 		{
 			return 0;
 		}
-		int num = this.giftRecord[visitorID];
+		int total = this.giftRecord[visitorID];
 		for (int i = 0; i < this.giftCount; i++)
 		{
 			if (i >= 128)
@@ -445,10 +443,10 @@ public class SystemCtrl
 			}
 			if (this.gift[i] == visitorID)
 			{
-				num++;
+				total++;
 			}
 		}
-		return num;
+		return total;
 	}
 
 	public int GetGiftCount()
@@ -514,35 +512,34 @@ public class SystemCtrl
     
 	public void PlayMovie()
 	{
-		string text = string.Empty;
 		string movieFileName = Singleton<Communicate>.instance.GetMovieFileName();
-		text = Application.persistentDataPath + "/" + movieFileName;
-		Handheld.PlayFullScreenMovie(text, Color.black, FullScreenMovieControlMode.CancelOnInput);
+		string path = Application.persistentDataPath + "/" + movieFileName;
+		Handheld.PlayFullScreenMovie(path, Color.black, FullScreenMovieControlMode.CancelOnInput);
 	}
 
 	public int GetPutItemPowerSum()
 	{
-		int num = 0;
+		int sum = 0;
 		for (int i = 0; i < 5; i++)
 		{
-			num += this.putItemPower[i];
+			sum += this.putItemPower[i];
 		}
-		return num;
+		return sum;
 	}
 
 	public double GetWaitTimeVisitor()
 	{
-		int num = 0;
+		int powerSum = 0;
 		for (int i = 0; i < 5; i++)
 		{
-			num += this.putItemPower[i];
+			powerSum += this.putItemPower[i];
 		}
-		double num2 = 10000f / this.visitorFactor * 1f - num * 4f;
-		if (num2 < 60.0)
+		double waitTime = 10000f / this.visitorFactor * 1f - powerSum * 4f;
+		if (waitTime < 60.0)
 		{
-			num2 = 60.0;
+			waitTime = 60.0;
 		}
-		return num2;
+		return waitTime;
 	}
 
 	public DateTime GetVisitTime()
@@ -598,8 +595,7 @@ public class SystemCtrl
 			return;
 		}
 		this.putItem[index] = value;
-		string key = "putItem" + index;
-		PlayerPrefs.SetInt(key, value);
+		PlayerPrefs.SetInt("putItem" + index, value);
 	}
 
 	public DateTime GetWatchCMTime()
@@ -760,25 +756,20 @@ public class SystemCtrl
 
 	public void SetDialog(string msg)
 	{
-		GameObject gameObject = GameObject.Find("UI Root");
-		GameObject gameObject2 = gameObject.transform.FindChild("Dialog").gameObject;
-		gameObject2.SetActive(true);
-		GameObject gameObject3 = gameObject2.transform.FindChild("DialogLabel").gameObject;
-		UILabel component = gameObject3.GetComponent<UILabel>();
-		component.text = string.Empty + msg;
-		GameObject gameObject4 = GameObject.Find("UI Root");
-		GameObject gameObject5 = gameObject4.transform.FindChild("DialogCollider").gameObject;
-		gameObject5.SetActive(true);
+		GameObject dialog = GameObject.Find("UI Root").transform.FindChild("Dialog").gameObject;
+		dialog.SetActive(true);
+		UILabel dialogLabel = dialog.transform.FindChild("DialogLabel").gameObject.GetComponent<UILabel>();
+		dialogLabel.text = string.Empty + msg;
+		GameObject dialogCollider = GameObject.Find("UI Root").transform.FindChild("DialogCollider").gameObject;
+		dialogCollider.SetActive(true);
 	}
 
 	public void SetError(int err_cd, string err_msg)
 	{
-		GameObject gameObject = GameObject.Find("UI Root");
-		GameObject gameObject2 = gameObject.transform.FindChild("Error").gameObject;
-		gameObject2.SetActive(true);
-		GameObject gameObject3 = gameObject2.transform.FindChild("ErrorLabel").gameObject;
-		UILabel component = gameObject3.GetComponent<UILabel>();
-		component.text = "ErrorCode:" + err_cd + "\n" + err_msg;
+		GameObject error = GameObject.Find("UI Root").transform.FindChild("Error").gameObject;
+		error.SetActive(true);
+		UILabel errorLabel = error.transform.FindChild("ErrorLabel").gameObject.GetComponent<UILabel>();
+		errorLabel.text = "ErrorCode:" + err_cd + "\n" + err_msg;
 	}
 
 	public int GetInit()
