@@ -59,16 +59,15 @@ public class SoundPlayerVoiceStand
 		{
 			return 0f;
 		}
-		float[] array = new float[256];
-		float num = 0f;
-		this.audioSrc.GetOutputData(array, 0);
-		float[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		float[] samples = new float[256];
+		float sum = 0f;
+		this.audioSrc.GetOutputData(samples, 0);
+		for (int i = 0; i < samples.Length; i++)
 		{
-			float f = array2[i];
-            num += Mathf.Abs(f);
+			float f = samples[i];
+            sum += Mathf.Abs(f);
 		}
-		return num / 256f;
+		return sum / 256f;
 	}
 
 	public void stopSound()

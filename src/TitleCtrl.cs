@@ -26,13 +26,11 @@ public class TitleCtrl : MonoBehaviour
 		this.objUIRootDialogOk.GetComponent<UIPanel>().alpha = 1f;
 		if (Singleton<SystemCtrl>.instance.GetStartupCount() >= 2)
 		{
-			GameObject gameObject = GameObject.Find("Text");
-			gameObject.SetActive(false);
+			GameObject.Find("Text").SetActive(false);
 		}
 		else
 		{
-			GameObject gameObject2 = GameObject.Find("White");
-			gameObject2.SetActive(false);
+			GameObject.Find("White").SetActive(false);
 		}
 	}
 
@@ -54,23 +52,23 @@ public class TitleCtrl : MonoBehaviour
 	{
 		Singleton<SoundPlayerSE>.instance.playSound("cl03_se03");
 		UnityEngine.Debug.Log("PressRepair");
-		GameObject[] array = Resources.FindObjectsOfTypeAll<GameObject>();
-		for (int i = 0; i < array.Length; i++)
+		GameObject[] objAll = Resources.FindObjectsOfTypeAll<GameObject>();
+		for (int i = 0; i < objAll.Length; i++)
 		{
-			GameObject gameObject = array[i];
-			if (gameObject.name.Contains("LabelMsgForDialog"))
+			GameObject obj = objAll[i];
+			if (obj.name.Contains("LabelMsgForDialog"))
 			{
-				UnityEngine.Object.Destroy(gameObject);
+				UnityEngine.Object.Destroy(obj);
 			}
 		}
-		GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.PrefabLabelMsg);
-		UILabel component = gameObject2.GetComponent<UILabel>();
-		component.depth = 11002;
-		component.text = "リソース一括ダウンロードをします（Wifi推奨）。アルバム表示がうまくいかない場合等お試しください。（ゲームのプレイデータは消えません）";
-		gameObject2.transform.parent = this.objBaseDialogYesNo.transform;
-		gameObject2.transform.localPosition = new Vector3(-20f, -20f);
-		gameObject2.transform.localScale = new Vector3(1f, 1f);
-		gameObject2.name = "LabelMsgForDialog";
+		GameObject objLabel = UnityEngine.Object.Instantiate<GameObject>(this.PrefabLabelMsg);
+		UILabel uiLabel = objLabel.GetComponent<UILabel>();
+		uiLabel.depth = 11002;
+		uiLabel.text = "リソース一括ダウンロードをします（Wifi推奨）。アルバム表示がうまくいかない場合等お試しください。（ゲームのプレイデータは消えません）";
+		objLabel.transform.parent = this.objBaseDialogYesNo.transform;
+		objLabel.transform.localPosition = new Vector3(-20f, -20f);
+		objLabel.transform.localScale = new Vector3(1f, 1f);
+		objLabel.name = "LabelMsgForDialog";
 		this.objUIRootDialogYesNo.SetActive(true);
 	}
 
@@ -104,10 +102,8 @@ public class TitleCtrl : MonoBehaviour
 		GameObject objLoadingCtrl = GameObject.Find("LoadingCtrl");
 		LoadingCtrl script = objLoadingCtrl.GetComponent<LoadingCtrl>();
 		script.SetNowLoading(true);
-		string path = string.Empty;
 		string file = string.Empty;
-		string url = string.Empty;
-		url = "http://" + Communicate.ipAddress + "/cdn/" + Singleton<Communicate>.instance.GetMovieFileName();
+		string url = "http://" + Communicate.ipAddress + "/cdn/" + Singleton<Communicate>.instance.GetMovieFileName();
 		Coroutine getMovie = base.StartCoroutine(Singleton<Communicate>.instance.GetContents(url));
 		yield return getMovie;
 		int stillCnt = 40; //40枚
@@ -125,7 +121,6 @@ public class TitleCtrl : MonoBehaviour
 			{
 				file = "/still_" + i + ".png";
 			}
-			path = Application.persistentDataPath + file;
 			url = "http://" + Communicate.ipAddress + "/cdn" + file;
 			Coroutine getContents = base.StartCoroutine(Singleton<Communicate>.instance.GetContents(url));
 			yield return getContents;
