@@ -10,9 +10,7 @@ public partial class HomeCtrl : MonoBehaviour
 	/// </summary>
 	private void SetAnnounce()
 	{
-		GameObject gameObject = GameObject.Find("Announce");
-		UILabel component = gameObject.GetComponent<UILabel>();
-		component.text = Singleton<Communicate>.instance.GetAnnounce(this.announceIndex);
+		GameObject.Find("Announce").GetComponent<UILabel>().text = Singleton<Communicate>.instance.GetAnnounce(this.announceIndex);
 		this.announceIndex++;
 		if (this.announceIndex >= Singleton<Communicate>.instance.GetAnnounceListLength())
 		{
@@ -77,37 +75,32 @@ public partial class HomeCtrl : MonoBehaviour
 	public void PressGiftGet()
 	{
 		Singleton<SoundPlayerSE>.instance.playSound("cl03_se04");
-		int num = 0;
+		int totalPt = 0;
 		for (int i = 0; i < Singleton<SystemCtrl>.instance.GetGiftCount(); i++)
 		{
 			// Each gift is worth its visitor's base pt times the record factor, truncated to int
 			// per gift before summing; for example pt 15 with factor 1.1 gives 16.5, which adds
 			// 16.
-			float num2 = this.visitor[Singleton<SystemCtrl>.instance.GetGiftVisitorID(i)].pt;
-			num2 *= this.getGiftCountFactor(Singleton<SystemCtrl>.instance.GetGiftVisitorID(i));
-			num += (int)num2;
+			float giftPt = this.visitor[Singleton<SystemCtrl>.instance.GetGiftVisitorID(i)].pt;
+			giftPt *= this.getGiftCountFactor(Singleton<SystemCtrl>.instance.GetGiftVisitorID(i));
+			totalPt += (int)giftPt;
 		}
 		// Points are added before DelGift and before the label reads GetPt, so the label shows the
 		// new total.
-		Singleton<SystemCtrl>.instance.AddPt(num);
+		Singleton<SystemCtrl>.instance.AddPt(totalPt);
 		Singleton<SystemCtrl>.instance.DelGift();
-		this.uiLabelPtValueGift.text = string.Concat(new object[]
-		{
-			Singleton<SystemCtrl>.instance.GetPt(),
-			" pt"
-		});
+		this.uiLabelPtValueGift.text = Singleton<SystemCtrl>.instance.GetPt() + " pt";
 		// FindObjectsOfTypeAll also returns inactive objects, so every gift entry whose name
 		// contains "item" is destroyed, hidden ones included.
-		GameObject[] array = Resources.FindObjectsOfTypeAll<GameObject>();
-		foreach (GameObject gameObject in array)
+		GameObject[] allObjects = Resources.FindObjectsOfTypeAll<GameObject>();
+		foreach (GameObject go in allObjects)
 		{
-			if (gameObject.name.Contains("item"))
+			if (go.name.Contains("item"))
 			{
-				UnityEngine.Object.Destroy(gameObject);
+				UnityEngine.Object.Destroy(go);
 			}
 		}
-		GameObject gameObject2 = GameObject.Find("Button_GiftGet");
-		gameObject2.SetActive(false);
+		GameObject.Find("Button_GiftGet").SetActive(false);
 		this.objTelephoneMark.SetActive(false);
 		this.objArrowU.SetActive(false);
 		this.objArrowD.SetActive(false);
@@ -116,11 +109,7 @@ public partial class HomeCtrl : MonoBehaviour
 		this.PressGiftClose();
 		Singleton<SoundPlayerSE>.instance.SetSoundSkip(false);
 		// The dialog shows the summed payout, not the new total.
-		this.DialogOkOpen(string.Concat(new object[]
-		{
-			num,
-			"pt\n受け取りました"
-		}));
+		this.DialogOkOpen(totalPt + "pt\n受け取りました");
 	}
 
 	/// <summary>
@@ -131,12 +120,11 @@ public partial class HomeCtrl : MonoBehaviour
 	public void PressFast()
 	{
 		Singleton<SoundPlayerSE>.instance.playSound("cl03_se03");
-		GameObject gameObject = GameObject.Find("LabelFast");
-		UILabel component = gameObject.GetComponent<UILabel>();
+		UILabel labelFast = GameObject.Find("LabelFast").GetComponent<UILabel>();
 		if (!this.fastMode)
 		{
 			this.fastMode = true;
-			component.text = "On";
+			labelFast.text = "On";
 			this.waitTimeVisitor = 6.0;
 			Singleton<SystemCtrl>.instance.SetVisiter(0);
 			Singleton<SystemCtrl>.instance.SetVisitTime(DateTime.Now);
@@ -146,7 +134,7 @@ public partial class HomeCtrl : MonoBehaviour
 		else
 		{
 			this.fastMode = false;
-			component.text = "Off";
+			labelFast.text = "Off";
 			this.setVisitFactor();
 			this.waitTimeVisitor = Singleton<SystemCtrl>.instance.GetWaitTimeVisitor();
 		}
@@ -195,31 +183,31 @@ public partial class HomeCtrl : MonoBehaviour
 			return;
 		}
 		Singleton<SoundPlayerSE>.instance.playSound("cl03_se03");
-		GameObject gameObject = UIButton.current.gameObject;
-		int num = gameObject.name.IndexOf("_");
-		if (gameObject.name.Contains("itemFurniture"))
+		GameObject objItem = UIButton.current.gameObject;
+		int separator = objItem.name.IndexOf("_");
+		if (objItem.name.Contains("itemFurniture"))
 		{
-			if (gameObject.name.Contains("itemFurnitureTable"))
+			if (objItem.name.Contains("itemFurnitureTable"))
 			{
 				// The position in the list is mapped to an item ID through the sorted array for
 				// that category.
-				this.setFurnitureID = this.sortedFurnitureTable[int.Parse(gameObject.name.Substring(num + 1))];
+				this.setFurnitureID = this.sortedFurnitureTable[int.Parse(objItem.name.Substring(separator + 1))];
 			}
-			else if (gameObject.name.Contains("itemFurnitureWall"))
+			else if (objItem.name.Contains("itemFurnitureWall"))
 			{
-				this.setFurnitureID = this.sortedFurnitureWall[int.Parse(gameObject.name.Substring(num + 1))];
+				this.setFurnitureID = this.sortedFurnitureWall[int.Parse(objItem.name.Substring(separator + 1))];
 			}
-			else if (gameObject.name.Contains("itemFurnitureFloor"))
+			else if (objItem.name.Contains("itemFurnitureFloor"))
 			{
-				this.setFurnitureID = this.sortedFurnitureFloor[int.Parse(gameObject.name.Substring(num + 1))];
+				this.setFurnitureID = this.sortedFurnitureFloor[int.Parse(objItem.name.Substring(separator + 1))];
 			}
-			else if (gameObject.name.Contains("itemFurnitureCounter"))
+			else if (objItem.name.Contains("itemFurnitureCounter"))
 			{
-				this.setFurnitureID = this.sortedFurnitureCounter[int.Parse(gameObject.name.Substring(num + 1))];
+				this.setFurnitureID = this.sortedFurnitureCounter[int.Parse(objItem.name.Substring(separator + 1))];
 			}
-			else if (gameObject.name.Contains("itemFurnitureObje"))
+			else if (objItem.name.Contains("itemFurnitureObje"))
 			{
-				this.setFurnitureID = this.sortedFurnitureObje[int.Parse(gameObject.name.Substring(num + 1))];
+				this.setFurnitureID = this.sortedFurnitureObje[int.Parse(objItem.name.Substring(separator + 1))];
 			}
 			// Furniture must have an ID from 0 to 50 and a slot from 0 to 4 before anything is
 			// changed.
@@ -262,7 +250,7 @@ public partial class HomeCtrl : MonoBehaviour
 			this.skipScrollViewPos = true;
 			this.setScrollView(4);
 		}
-		else if (gameObject.name.Contains("itemStand"))
+		else if (objItem.name.Contains("itemStand"))
 		{
 			// Stand changes are ignored while a Live2D model loads or within 0.4 seconds of the
 			// last change, so fast taps cannot start overlapping loads.
@@ -272,80 +260,78 @@ public partial class HomeCtrl : MonoBehaviour
 			}
 			this.loadingLive2DModel = true;
 			this.waitPressItemStand = 0.4f;
-			Singleton<SystemCtrl>.instance.SetStand(int.Parse(gameObject.name.Substring(num + 1)));
+			Singleton<SystemCtrl>.instance.SetStand(int.Parse(objItem.name.Substring(separator + 1)));
 			this.ChangeStand();
 			this.SetTalkMsg(string.Empty);
 			this.objTalk.SetActive(false);
 			Singleton<SoundPlayerVoiceStand>.instance.stopSound();
 		}
-		else if (gameObject.name.Contains("itemAlbum"))
+		else if (objItem.name.Contains("itemAlbum"))
 		{
 			// Album entry 0 or below plays the movie; higher entries show that still.
-			if (int.Parse(gameObject.name.Substring(num + 1)) <= 0)
+			if (int.Parse(objItem.name.Substring(separator + 1)) <= 0)
 			{
 				this.PlayMovie();
 			}
 			else
 			{
-				GameObject gameObject2 = GameObject.Find("HomeClick");
-				HomeClick component = gameObject2.GetComponent<HomeClick>();
-				component.SetWaitStillDraw();
-				this.SetStill(int.Parse(gameObject.name.Substring(num + 1)));
+				GameObject.Find("HomeClick").GetComponent<HomeClick>().SetWaitStillDraw();
+				this.SetStill(int.Parse(objItem.name.Substring(separator + 1)));
 			}
 		}
-		else if (gameObject.name.Contains("itemSupply"))
+		else if (objItem.name.Contains("itemSupply"))
 		{
 			// A supply the player has none of only shows a dialog; nothing is selected.
-			if (Singleton<SystemCtrl>.instance.GetHaveVisitItem(this.sortedVisitItem[int.Parse(gameObject.name.Substring(num + 1))]) <= 0)
+			if (Singleton<SystemCtrl>.instance.GetHaveVisitItem(this.sortedVisitItem[int.Parse(objItem.name.Substring(separator + 1))]) <= 0)
 			{
 				this.DialogOkOpen("品物がありません。\nアリア社長に\nおつかいをお願いしましょう。");
 				return;
 			}
-			this.setSupplyID = this.sortedVisitItem[int.Parse(gameObject.name.Substring(num + 1))];
-			string text2 = this.visitItem[this.sortedVisitItem[int.Parse(gameObject.name.Substring(num + 1))]].name;
+			this.setSupplyID = this.sortedVisitItem[int.Parse(objItem.name.Substring(separator + 1))];
+			string text = this.visitItem[this.sortedVisitItem[int.Parse(objItem.name.Substring(separator + 1))]].name;
 			// Choosing the supply already placed asks to renew it; choosing another asks to
 			// switch.
 			if (this.setSupplyID == Singleton<SystemCtrl>.instance.GetPutVisitItem())
 			{
-				text2 += "\nを新しくしますか？";
+				text += "\nを新しくしますか？";
 			}
 			else
 			{
-				text2 += "\nに変更しますか？";
+				text += "\nに変更しますか？";
 			}
-			this.DialogYesNoOpen(text2, 3);
+			this.DialogYesNoOpen(text, 3);
 		}
-		else if (gameObject.name.Contains("itemShop"))
+		else if (objItem.name.Contains("itemShop"))
 		{
 			int price = 0;
 			string text = string.Empty;
 			// Until furniture 21 is owned, every shop item except 10021 is refused with a hint.
 			// 10021 is 10000 plus 21, so this limits the shop to that one item.
-			if (Singleton<SystemCtrl>.instance.GetHaveFurniture(21) <= 0 && this.sortedShopItem[int.Parse(gameObject.name.Substring(num + 1))] != 10021)
+			if (Singleton<SystemCtrl>.instance.GetHaveFurniture(21) <= 0 && this.sortedShopItem[int.Parse(objItem.name.Substring(separator + 1))] != 10021)
 			{
 				this.SetTalkMsg(strBuyForcePlant);
 				return;
 			}
 			// Shop IDs below 10000 are supplies. From 10000 up they are furniture, and the
 			// furniture index is ID % 10000.
-			if (this.sortedShopItem[int.Parse(gameObject.name.Substring(num + 1))] < 10000)
+			if (this.sortedShopItem[int.Parse(objItem.name.Substring(separator + 1))] < 10000)
 			{
-				price = this.visitItem[this.sortedShopItem[int.Parse(gameObject.name.Substring(num + 1))]].price;
-				text = this.visitItem[this.sortedShopItem[int.Parse(gameObject.name.Substring(num + 1))]].name;
+				price = this.visitItem[this.sortedShopItem[int.Parse(objItem.name.Substring(separator + 1))]].price;
+				text = this.visitItem[this.sortedShopItem[int.Parse(objItem.name.Substring(separator + 1))]].name;
 			}
 			else
 			{
 				// Furniture already owned cannot be bought twice; the tap is ignored.
-				if (Singleton<SystemCtrl>.instance.GetHaveFurniture(this.sortedShopItem[int.Parse(gameObject.name.Substring(num + 1))] % 10000) >= 1)
+				if (Singleton<SystemCtrl>.instance.GetHaveFurniture(this.sortedShopItem[int.Parse(objItem.name.Substring(separator + 1))] % 10000) >= 1)
 				{
 					return;
 				}
-				price = this.furniture[this.sortedShopItem[int.Parse(gameObject.name.Substring(num + 1))] % 10000].price;
-				text = this.furniture[this.sortedShopItem[int.Parse(gameObject.name.Substring(num + 1))] % 10000].name;
+				price = this.furniture[this.sortedShopItem[int.Parse(objItem.name.Substring(separator + 1))] % 10000].price;
+				text = this.furniture[this.sortedShopItem[int.Parse(objItem.name.Substring(separator + 1))] % 10000].name;
 			}
 			// ID and price are saved so dialog kind 1 can finish the purchase after it is
 			// confirmed.
-			this.buyShopItemID = this.sortedShopItem[int.Parse(gameObject.name.Substring(num + 1))];
+			this.buyShopItemID = this.sortedShopItem[int.Parse(objItem.name.Substring(separator + 1))];
 			this.buyShopItemPrice = price;
 			if (price <= Singleton<SystemCtrl>.instance.GetPt())
 			{
@@ -358,7 +344,7 @@ public partial class HomeCtrl : MonoBehaviour
 			}
 		}
 		// Furniture taps rebuild the list again after the branch above.
-		if (gameObject.name.Contains("itemFurniture"))
+		if (objItem.name.Contains("itemFurniture"))
 		{
 			this.skipScrollViewPos = true;
 			this.setScrollView(4);
@@ -371,24 +357,24 @@ public partial class HomeCtrl : MonoBehaviour
 	/// </summary>
 	private void ChangeStand()
 	{
-		GameObject gameObject = GameObject.Find("Live2D_Canvas_Stand");
-		if (gameObject != null)
+		GameObject objLive2DCanvasStand = GameObject.Find("Live2D_Canvas_Stand");
+		if (objLive2DCanvasStand != null)
 		{
 			Debug.Log("objStand enable");
 		}
-		LAppModelProxy component = gameObject.GetComponent<LAppModelProxy>();
-		if (component != null)
+		LAppModelProxy lAppModelProxy = objLive2DCanvasStand.GetComponent<LAppModelProxy>();
+		if (lAppModelProxy != null)
 		{
 			Debug.Log("lAppModelProxy enable");
 		}
 		int stand = Singleton<SystemCtrl>.instance.GetStand();
 		if (stand != 1)
 		{
-			component.path = "live2d/akari/akari.model.json";
+			lAppModelProxy.path = "live2d/akari/akari.model.json";
 		}
 		else
 		{
-			component.path = "live2d/ai_R/ai_R.model.json";
+			lAppModelProxy.path = "live2d/ai_R/ai_R.model.json";
 		}
 		LAppLive2DManager.Instance.UpdateModel();
 	}
@@ -409,9 +395,9 @@ public partial class HomeCtrl : MonoBehaviour
 		this.objBlack.SetActive(false);
 		this.objBlackBeforeStand.SetActive(false);
 		// The scroll view is reset so it opens at the top next time.
-		UIScrollView component = this.objScrollView.GetComponent<UIScrollView>();
-		component.ResetPosition();
-		component.DisableSpring();
+		UIScrollView scrollView = this.objScrollView.GetComponent<UIScrollView>();
+		scrollView.ResetPosition();
+		scrollView.DisableSpring();
 	}
 
 	/// <summary>
@@ -463,57 +449,56 @@ public partial class HomeCtrl : MonoBehaviour
 			// Old button labels are destroyed, including inactive ones, before six new ones are
 			// made, so labels do not stack up. The labels are named LabelButton0 to LabelButton5,
 			// which PressAdvice looks up by name.
-			GameObject[] array = Resources.FindObjectsOfTypeAll<GameObject>();
-			foreach (GameObject gameObject in array)
+			GameObject[] allObjects = Resources.FindObjectsOfTypeAll<GameObject>();
+			foreach (GameObject go in allObjects)
 			{
-				if (gameObject.name.Contains("LabelButton"))
+				if (go.name.Contains("LabelButton"))
 				{
-					UnityEngine.Object.Destroy(gameObject);
+					UnityEngine.Object.Destroy(go);
 				}
 			}
 			for (int j = 0; j < 6; j++)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.PrefabLabelMenu);
-				UILabel component = gameObject2.GetComponent<UILabel>();
-				component.depth = 3;
+				GameObject objLabel = UnityEngine.Object.Instantiate<GameObject>(this.PrefabLabelMenu);
+				UILabel uiLabel = objLabel.GetComponent<UILabel>();
+				uiLabel.depth = 3;
 				switch (j)
 				{
 				case 0:
-					component.text = "おつかい";
-					gameObject2.transform.parent = this.objButtonShop.transform;
+					uiLabel.text = "おつかい";
+					objLabel.transform.parent = this.objButtonShop.transform;
 					break;
 				case 1:
-					component.text = "模様替え";
-					gameObject2.transform.parent = this.objButtonMakeover.transform;
+					uiLabel.text = "模様替え";
+					objLabel.transform.parent = this.objButtonMakeover.transform;
 					break;
 				case 2:
-					component.text = "交代";
-					gameObject2.transform.parent = this.objButtonChange.transform;
+					uiLabel.text = "交代";
+					objLabel.transform.parent = this.objButtonChange.transform;
 					break;
 				case 3:
-					component.text = "アルバム";
-					gameObject2.transform.parent = this.objButtonAlbum.transform;
+					uiLabel.text = "アルバム";
+					objLabel.transform.parent = this.objButtonAlbum.transform;
 					break;
 				case 4:
-					component.text = "おすすめ";
-					gameObject2.transform.parent = this.objButtonAdvice.transform;
+					uiLabel.text = "おすすめ";
+					objLabel.transform.parent = this.objButtonAdvice.transform;
 					break;
 				case 5:
-					component.text = "その他";
-					gameObject2.transform.parent = this.objButtonConfig.transform;
+					uiLabel.text = "その他";
+					objLabel.transform.parent = this.objButtonConfig.transform;
 					break;
 				default:
-					component.text = string.Empty;
+					uiLabel.text = string.Empty;
 					break;
 				}
-				gameObject2.transform.localPosition = new Vector3(-4f, -62f);
-				gameObject2.transform.localScale = new Vector3(1f, 1f);
-				gameObject2.name = "LabelButton" + j;
+				objLabel.transform.localPosition = new Vector3(-4f, -62f);
+				objLabel.transform.localScale = new Vector3(1f, 1f);
+				objLabel.name = "LabelButton" + j;
 			}
 			// The advice button is enabled again each time the menu opens, after PressAdvice
 			// disabled it.
-			UIButton component2 = this.objButtonAdvice.GetComponent<UIButton>();
-			component2.isEnabled = true;
+			this.objButtonAdvice.GetComponent<UIButton>().isEnabled = true;
 			Singleton<SoundPlayerSE>.instance.playSound("cl03_se03");
 			this.objUIRootMenu.SetActive(true);
 			this.objBlack.SetActive(true);
@@ -583,8 +568,7 @@ public partial class HomeCtrl : MonoBehaviour
 	public void SetMakeoverCategory(int category)
 	{
 		this.selectPoint = category;
-		UIScrollView component = this.objScrollView.GetComponent<UIScrollView>();
-		component.ResetPosition();
+		this.objScrollView.GetComponent<UIScrollView>().ResetPosition();
 		this.setScrollView(4);
 		// -1 selects the supply tab, and 0 to 4 select the furniture slots. Only the matching tab
 		// gets makeover_cat1; every other tab gets makeover_cat2.
@@ -743,19 +727,15 @@ public partial class HomeCtrl : MonoBehaviour
 		Singleton<SoundPlayerSE>.instance.playSound("cl03_se03");
 		if (this.objUIRootMenu.activeInHierarchy)
 		{
-			UIButton component = this.objButtonAdvice.GetComponent<UIButton>();
-			component.isEnabled = false;
+			this.objButtonAdvice.GetComponent<UIButton>().isEnabled = false;
 			// "LabelButton4" is the advice label the menu built; GameObject.Find only returns it
 			// while the menu is active.
-			GameObject gameObject = GameObject.Find("LabelButton4");
-			UILabel component2 = gameObject.GetComponent<UILabel>();
-			component2.color = new Color(0.5f, 0.5f, 0.5f, 1f);
+			GameObject.Find("LabelButton4").GetComponent<UILabel>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
 		}
 		// The config screen has its own advice button, which is disabled separately.
 		if (this.objUIRootConfig.activeInHierarchy)
 		{
-			UIButton component3 = this.objButtonConfigAdvice.GetComponent<UIButton>();
-			component3.isEnabled = false;
+			this.objButtonConfigAdvice.GetComponent<UIButton>().isEnabled = false;
 			this.uiLabelBtnConfigAdvice.color = new Color(0.5f, 0.5f, 0.5f, 1f);
 		}
 		Singleton<SystemCtrl>.instance.adInterstitialShow();
@@ -765,63 +745,62 @@ public partial class HomeCtrl : MonoBehaviour
 	{
 		this.webViewAmoad.VisibilityDisable();
 		this.setMenuImage(1);
-		UIButton component = this.objButtonConfigAdvice.GetComponent<UIButton>();
-		component.isEnabled = true;
+		this.objButtonConfigAdvice.GetComponent<UIButton>().isEnabled = true;
 		this.uiLabelBtnConfigAdvice.color = new Color(1f, 1f, 1f, 1f);
 		Singleton<SoundPlayerSE>.instance.playSound("cl03_se03");
 		this.objUIRootMenu.SetActive(false);
 		this.objUIRootConfig.SetActive(true);
 		// Same rebuild as the menu, but these labels are black, with no effect and a width of 320.
 		// The config labels reuse the LabelButton names, so they replace the menu labels.
-		GameObject[] array = Resources.FindObjectsOfTypeAll<GameObject>();
-		foreach (GameObject gameObject in array)
+		GameObject[] allObjects = Resources.FindObjectsOfTypeAll<GameObject>();
+		foreach (GameObject go in allObjects)
 		{
-			if (gameObject.name.Contains("LabelButton"))
+			if (go.name.Contains("LabelButton"))
 			{
-				UnityEngine.Object.Destroy(gameObject);
+				UnityEngine.Object.Destroy(go);
 			}
 		}
 		for (int j = 0; j < 6; j++)
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.PrefabLabelMenu);
-			UILabel component2 = gameObject2.GetComponent<UILabel>();
-			component2.depth = 3;
+			GameObject objLabel = UnityEngine.Object.Instantiate<GameObject>(this.PrefabLabelMenu);
+			UILabel uiLabel = objLabel.GetComponent<UILabel>();
+			uiLabel.depth = 3;
 			switch (j)
 			{
 			case 0:
-				component2.text = "あそびかた";
-				gameObject2.transform.parent = this.objButtonConfigManual.transform;
+				uiLabel.text = "あそびかた";
+				objLabel.transform.parent = this.objButtonConfigManual.transform;
 				break;
 			case 1:
-				component2.text = "友達に教える";
-				gameObject2.transform.parent = this.objButtonConfigSocial.transform;
+				uiLabel.text = "友達に教える";
+				objLabel.transform.parent = this.objButtonConfigSocial.transform;
 				break;
 			case 2:
-				component2.text = "映画公式サイト";
-				gameObject2.transform.parent = this.objButtonConfigOfficialWebSite.transform;
+				uiLabel.text = "映画公式サイト";
+				objLabel.transform.parent = this.objButtonConfigOfficialWebSite.transform;
 				break;
 			case 3:
-				component2.text = "レビューを書く";
-				gameObject2.transform.parent = this.objButtonConfigReview.transform;
+				uiLabel.text = "レビューを書く";
+				objLabel.transform.parent = this.objButtonConfigReview.transform;
 				break;
 			case 4:
-				component2.text = "おすすめアプリ";
-				gameObject2.transform.parent = this.objButtonConfigAdvice.transform;
+				uiLabel.text = "おすすめアプリ";
+				objLabel.transform.parent = this.objButtonConfigAdvice.transform;
 				break;
 			case 5:
-				component2.text = "サポート";
-				gameObject2.transform.parent = this.objButtonConfigSupport.transform;
+				uiLabel.text = "サポート";
+				objLabel.transform.parent = this.objButtonConfigSupport.transform;
 				break;
 			default:
-				component2.text = string.Empty;
+				uiLabel.text = string.Empty;
 				break;
 			}
-			gameObject2.transform.localPosition = new Vector3(0f, 0f);
-			gameObject2.transform.localScale = new Vector3(1f, 1f);
-			component2.color = new Color(0f, 0f, 0f);
-			component2.effectStyle = UILabel.Effect.None;
-			component2.width = 320;
-			gameObject2.name = "LabelButton" + j;
+			objLabel.transform.localPosition = new Vector3(0f, 0f);
+			objLabel.transform.localScale = new Vector3(1f, 1f);
+			uiLabel.color = new Color(0f, 0f, 0f);
+			uiLabel.effectStyle = UILabel.Effect.None;
+			uiLabel.width = 320;
+			objLabel.name = "LabelButton" + j;
 		}
 	}
 
