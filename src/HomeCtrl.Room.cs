@@ -261,11 +261,11 @@ public partial class HomeCtrl : MonoBehaviour {
 		if( visitor[Singleton<SystemCtrl>.instance.GetVisiter()].name == "-" ) return ;
 		
 		//おきゃくさんじゃない場合はかえる
-		GameObject objCas1 = GameObject.Find ("Customer1");
-		if( objCas1 == null ) return ;
-		if( objCas1.activeInHierarchy == false ) return ;
+		GameObject objCustomer1 = GameObject.Find ("Customer1");
+		if( objCustomer1 == null ) return ;
+		if( objCustomer1.activeInHierarchy == false ) return ;
 
-		SpriteRenderer spRenderer = objCas1.GetComponent<SpriteRenderer>();
+		SpriteRenderer spRenderer = objCustomer1.GetComponent<SpriteRenderer>();
 		// Only a visitor that has finished fading in (alpha at least 0.9) can be tapped, which
 		// keeps a fading-out visitor from starting a second exchange.
 		if( spRenderer.color.a < 0.9f ) return ;
@@ -615,11 +615,11 @@ public partial class HomeCtrl : MonoBehaviour {
 	}
 	private IEnumerator GetContents( string url,string path,int stillID)
 	{
-		Coroutine Gc = StartCoroutine(Singleton<Communicate>.instance.GetContents(url));
+		Coroutine routineGetContents = StartCoroutine(Singleton<Communicate>.instance.GetContents(url));
 			
 		// Waits for the download coroutine before reading the file; drawStill reads from the path
 		// on disk, not from the response.
-		yield return Gc;
+		yield return routineGetContents;
 			
 		drawStill (path,stillID);
 	}

@@ -68,7 +68,7 @@ public partial class HomeCtrl : MonoBehaviour
 		drawStillID = -1;
 		SetStill(drawStillID);
 
-		string visitorStr;
+		string dataStr;
 		string[] lineStr;
 		System.StringSplitOptions SplitOptions = StringSplitOptions.RemoveEmptyEntries;
 		char[]	sepaLine = {'\n','\r'};
@@ -88,11 +88,11 @@ public partial class HomeCtrl : MonoBehaviour
 		objGoodsCounter = GameObject.Find("Goods_Counter");
 		objGoodsObje = GameObject.Find("Goods_Obje");
 
-		visitorStr = DataVisitor.text;
+		dataStr = DataVisitor.text;
 	
 		// Splitting on both '\n' and '\r' with RemoveEmptyEntries drops the blank entries a CRLF
 		// file would make. Row 0 is the header and is skipped.
-		lineStr = visitorStr.Split(sepaLine, SplitOptions);
+		lineStr = dataStr.Split(sepaLine, SplitOptions);
 
 		Debug.Log("HomeCtrl p20");
 
@@ -154,8 +154,8 @@ public partial class HomeCtrl : MonoBehaviour
 			}
 		}
 
-		visitorStr = DataStand.text;
-		lineStr = visitorStr.Split(sepaLine, SplitOptions);
+		dataStr = DataStand.text;
+		lineStr = dataStr.Split(sepaLine, SplitOptions);
 		// Unlike the other tables, this one has no header-only check. A header-only file gives a
 		// one-slot array holding null.
 		stand = new Stand[lineStr.Length];
@@ -169,8 +169,8 @@ public partial class HomeCtrl : MonoBehaviour
 			}
 		}
 
-		visitorStr = DataFurniture.text;
-		lineStr = visitorStr.Split(sepaLine, SplitOptions);
+		dataStr = DataFurniture.text;
+		lineStr = dataStr.Split(sepaLine, SplitOptions);
 		// Counts furniture per placement point 0 to 4: table, wall, floor, counter, obje. A point
 		// outside that range is counted nowhere.
 		int[] cntPoint = new int[5];
@@ -214,8 +214,8 @@ public partial class HomeCtrl : MonoBehaviour
 			sortedFurnitureObje = new int[cntPoint[4]];
 			sortFurniture(true);
 		}
-		visitorStr = DataVisitItem.text;
-		lineStr = visitorStr.Split(sepaLine, SplitOptions);
+		dataStr = DataVisitItem.text;
+		lineStr = dataStr.Split(sepaLine, SplitOptions);
 		if (lineStr.Length >= 2)
 		{
 			visitItem = new VisitItem[lineStr.Length];
@@ -251,9 +251,9 @@ public partial class HomeCtrl : MonoBehaviour
 			// first pass that makes no swap.
 			for (j = 0; j < (8 * 128); j++)
 			{
-				bool	tf;
+				bool	swapFlag;
 
-				tf = false;
+				swapFlag = false;
 				for (i = 1; i < (lineStr.Length - 1); i++)
 				{
 					if (visitItem[sortedVisitItem[i - 1]].sortNo > visitItem[sortedVisitItem[i]].sortNo)
@@ -263,10 +263,10 @@ public partial class HomeCtrl : MonoBehaviour
 						tmp = sortedVisitItem[i - 1];
 						sortedVisitItem[i - 1] = sortedVisitItem[i];
 						sortedVisitItem[i] = tmp;
-						tf = true;
+						swapFlag = true;
 					}
 				}
-				if (tf == false)
+				if (swapFlag == false)
 				{
 					break;
 				}
@@ -275,9 +275,9 @@ public partial class HomeCtrl : MonoBehaviour
 			// among the rest, because only adjacent "-"/non-"-" pairs swap.
 			for (j = 0; j < (8 * 128); j++)
 			{
-				bool	tf;
+				bool	swapFlag;
 
-				tf = false;
+				swapFlag = false;
 				for (i = 1; i < (lineStr.Length - 1); i++)
 				{
 					if ((visitItem[sortedVisitItem[i - 1]].name == "-") && (visitItem[sortedVisitItem[i]].name != "-"))
@@ -287,18 +287,18 @@ public partial class HomeCtrl : MonoBehaviour
 						tmp = sortedVisitItem[i - 1];
 						sortedVisitItem[i - 1] = sortedVisitItem[i];
 						sortedVisitItem[i] = tmp;
-						tf = true;
+						swapFlag = true;
 					}
 				}
-				if (tf == false)
+				if (swapFlag == false)
 				{
 					break;
 				}
 			}
 		}
 
-		visitorStr = DataAlbum.text;
-		lineStr = visitorStr.Split(sepaLine, SplitOptions);
+		dataStr = DataAlbum.text;
+		lineStr = dataStr.Split(sepaLine, SplitOptions);
 		if (lineStr.Length >= 2)
 		{
 			album = new Album[lineStr.Length];
@@ -1057,10 +1057,9 @@ public partial class HomeCtrl : MonoBehaviour
 			
 			GameObject go = GameObject.Find("Main Camera");
 			worldCamera	= go.GetComponent<Camera>();
-			Camera	camera1	= go.GetComponent<Camera>();
 			// The orthographic size shrinks as the screen widens. At 16:9 it is (331 - 177.8) / 18
 			// ≈ 8.51, and at 4:3 it is (331 - 133.3) / 18 ≈ 10.98.
-			camera1.orthographicSize = (331.0f - 100.0f * ( (float) Screen.width / (float) Screen.height)) / 18.0f;
+			worldCamera.orthographicSize = (331.0f - 100.0f * ( (float) Screen.width / (float) Screen.height)) / 18.0f;
 			
 			announceIndex = 0;
 			
@@ -1071,7 +1070,6 @@ public partial class HomeCtrl : MonoBehaviour
 			Singleton<SystemCtrl>.instance.adDraw(true);
 	
 			int putItem;
-			string fileName = string.Empty;
 			{
 				// table
 				putItem = Singleton<SystemCtrl>.instance.GetPutItem(0);

@@ -25,91 +25,87 @@ public partial class HomeCtrl:MonoBehaviour
 			sortedFurnitureObje[i] = 0;
 		}
 		int[]	placeCount = new int[5];
-		for(int i1 = 0; i1 < 5; i1++){
-			placeCount[i1] = 0;
+		for(int point = 0; point < 5; point++){
+			placeCount[point] = 0;
 		}
 		// Counts per placement slot. An item whose point is outside 0..4 is left out of every
 		// list; with force set, unowned items are listed too.
-		for(int i2 = 0; i2 < furniture.Length; i2++){
-			if(i2 <= 0){
+		for(int row = 0; row < furniture.Length; row++){
+			if(row <= 0){
 				continue;
 			}
-			if(Singleton<SystemCtrl>.instance.GetHaveFurniture(i2 - 1) <= 0 && !force){
+			if(Singleton<SystemCtrl>.instance.GetHaveFurniture(row - 1) <= 0 && !force){
 				continue;
 			}
-			if(furniture[i2 - 1].point >= 0 && furniture[i2 - 1].point < 5){
-				switch(furniture[i2 - 1].point){
+			if(furniture[row - 1].point >= 0 && furniture[row - 1].point < 5){
+				switch(furniture[row - 1].point){
 					case 0:
-						sortedFurnitureTable[placeCount[furniture[i2 - 1].point]] = (i2 - 1);
+						sortedFurnitureTable[placeCount[furniture[row - 1].point]] = (row - 1);
 						break;
 					case 1:
-						sortedFurnitureWall[placeCount[furniture[i2 - 1].point]] = (i2 - 1);
+						sortedFurnitureWall[placeCount[furniture[row - 1].point]] = (row - 1);
 						break;
 					case 2:
-						sortedFurnitureFloor[placeCount[furniture[i2 - 1].point]] = (i2 - 1);
+						sortedFurnitureFloor[placeCount[furniture[row - 1].point]] = (row - 1);
 						break;
 					case 3:
-						sortedFurnitureCounter[placeCount[furniture[i2 - 1].point]] = (i2 - 1);
+						sortedFurnitureCounter[placeCount[furniture[row - 1].point]] = (row - 1);
 						break;
 					case 4:
-						sortedFurnitureObje[placeCount[furniture[i2 - 1].point]] = (i2 - 1);
+						sortedFurnitureObje[placeCount[furniture[row - 1].point]] = (row - 1);
 						break;
 				}
-				placeCount[furniture[i2 - 1].point]++;
+				placeCount[furniture[row - 1].point]++;
 			}
 		}
 		// Bubble sort by ascending sortNo within each placement list, only over the first
 		// placeCount entries. It stops at the first pass without a swap, or after 1024 passes.
-		for(int i3 = 0; i3 < 5; i3++){
-			for(int i4 = 0; i4 < 1024; i4++){
+		for(int point = 0; point < 5; point++){
+			for(int pass = 0; pass < 1024; pass++){
 				bool	swapFlag = false;
-				for(int i5 = 0; i5 < placeCount[i3] - 1; i5++){
-					if(i5 == 0){
+				for(int pos = 0; pos < placeCount[point] - 1; pos++){
+					if(pos == 0){
 						continue;
 					}
-					int	i6;
-					int	i7;
-					int	i8;
-					int	i9;
-					int	i10;
-					switch(i3){
+					int	tmp;
+					switch(point){
 						case	0:
-							if(furniture[sortedFurnitureTable[i5]].sortNo > furniture[sortedFurnitureTable[i5 + 1]].sortNo){
-								i6 = sortedFurnitureTable[i5];
-								sortedFurnitureTable[i5] = sortedFurnitureTable[i5 + 1];
-								sortedFurnitureTable[i5 + 1] = i6;
+							if(furniture[sortedFurnitureTable[pos]].sortNo > furniture[sortedFurnitureTable[pos + 1]].sortNo){
+								tmp = sortedFurnitureTable[pos];
+								sortedFurnitureTable[pos] = sortedFurnitureTable[pos + 1];
+								sortedFurnitureTable[pos + 1] = tmp;
 								swapFlag = true;
 							}
 							break;
 						case 1:
-							if(furniture[sortedFurnitureWall[i5]].sortNo > furniture[sortedFurnitureWall[i5 + 1]].sortNo){
-								i7 = sortedFurnitureWall[i5];
-								sortedFurnitureWall[i5] = sortedFurnitureWall[i5 + 1];
-								sortedFurnitureWall[i5 + 1] = i7;
+							if(furniture[sortedFurnitureWall[pos]].sortNo > furniture[sortedFurnitureWall[pos + 1]].sortNo){
+								tmp = sortedFurnitureWall[pos];
+								sortedFurnitureWall[pos] = sortedFurnitureWall[pos + 1];
+								sortedFurnitureWall[pos + 1] = tmp;
 								swapFlag = true;
 							}
 							break;
 						case 2:
-							if(furniture[sortedFurnitureFloor[i5]].sortNo > furniture[sortedFurnitureFloor[i5 + 1]].sortNo){
-								i8 = sortedFurnitureFloor[i5];
-								sortedFurnitureFloor[i5] = sortedFurnitureFloor[i5 + 1];
-								sortedFurnitureFloor[i5 + 1] = i8;
+							if(furniture[sortedFurnitureFloor[pos]].sortNo > furniture[sortedFurnitureFloor[pos + 1]].sortNo){
+								tmp = sortedFurnitureFloor[pos];
+								sortedFurnitureFloor[pos] = sortedFurnitureFloor[pos + 1];
+								sortedFurnitureFloor[pos + 1] = tmp;
 								swapFlag = true;
 							}
 							break;
 						case 3:
-							if(furniture[sortedFurnitureCounter[i5]].sortNo > furniture[sortedFurnitureCounter[i5 + 1]].sortNo){
-								i9 = sortedFurnitureCounter[i5];
-								sortedFurnitureCounter[i5] = sortedFurnitureCounter[i5 + 1];
-								sortedFurnitureCounter[i5 + 1] = i9;
+							if(furniture[sortedFurnitureCounter[pos]].sortNo > furniture[sortedFurnitureCounter[pos + 1]].sortNo){
+								tmp = sortedFurnitureCounter[pos];
+								sortedFurnitureCounter[pos] = sortedFurnitureCounter[pos + 1];
+								sortedFurnitureCounter[pos + 1] = tmp;
 								swapFlag = true;
 							}
 							break;
 						case 4:
-							if(furniture[sortedFurnitureObje[i5]].sortNo > furniture[sortedFurnitureObje[i5 + 1]].sortNo){
-								i10 = sortedFurnitureObje[i5];
-								sortedFurnitureObje[i5] = sortedFurnitureObje[i5 + 1];
-								sortedFurnitureObje[i5 + 1] = i10;
+							if(furniture[sortedFurnitureObje[pos]].sortNo > furniture[sortedFurnitureObje[pos + 1]].sortNo){
+								tmp = sortedFurnitureObje[pos];
+								sortedFurnitureObje[pos] = sortedFurnitureObje[pos + 1];
+								sortedFurnitureObje[pos + 1] = tmp;
 								swapFlag = true;
 							}
 							break;
