@@ -812,9 +812,9 @@ public partial class HomeCtrl : MonoBehaviour {
 		}
 		
 		for (int i  =0 ; i < 40 ; i++ ) {
-			if( point == 0 && flugEndMsg ) break;
-			if( point == 1 && flugEndMsgLeft ) break;
-			if( point == 2 && flugEndMsgCat ) break;
+			if( point == 0 && flagEndMsg ) break;
+			if( point == 1 && flagEndMsgLeft ) break;
+			if( point == 2 && flagEndMsgCat ) break;
 			
 			yield return new WaitForSeconds (0.1f);
 		}

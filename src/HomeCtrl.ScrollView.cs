@@ -50,7 +50,7 @@ public partial class HomeCtrl : MonoBehaviour {
 			
 			if (type == 4 || type == 1) {
 				objFurniturePowerSum.SetActive (true);
-				UISprite uiSpriteHosizontalStarFP = objFurniturePowerSum.GetComponent<UISprite>();
+				UISprite uiSpriteHorizontalStarFP = objFurniturePowerSum.GetComponent<UISprite>();
 				// Always builds 15 star slots. The first GetPutItemPowerSum() of them are filled
 				// and the rest are empty. Each star is 5% of the bar wide, and positions use
 				// integer division. For a bar 1280 wide, the step is 1280/19 = 67 and the first
@@ -65,9 +65,9 @@ public partial class HomeCtrl : MonoBehaviour {
 					UISprite uiSpriteStarFP = instItemStarFP.GetComponent<UISprite> ();
 					uiSpriteStarFP.depth = 10000 + 4;
 					instItemStarFP.transform.parent = objFurniturePowerSum.transform;
-					uiSpriteStarFP.width = uiSpriteHosizontalStarFP.width * 5 / 100;
-					uiSpriteStarFP.height = uiSpriteHosizontalStarFP.height * 55 / 100;
-					instItemStarFP.transform.localPosition = new Vector3 (uiSpriteHosizontalStarFP.width / 19 * i - uiSpriteHosizontalStarFP.width * 39 / 128, 0);
+					uiSpriteStarFP.width = uiSpriteHorizontalStarFP.width * 5 / 100;
+					uiSpriteStarFP.height = uiSpriteHorizontalStarFP.height * 55 / 100;
+					instItemStarFP.transform.localPosition = new Vector3 (uiSpriteHorizontalStarFP.width / 19 * i - uiSpriteHorizontalStarFP.width * 39 / 128, 0);
 					instItemStarFP.transform.localScale = new Vector3 (1f, 1f);
 					instItemStarFP.name = "itemStarFP" + itemCount + "_" + i;
 				}

@@ -543,7 +543,7 @@ public partial class HomeCtrl:MonoBehaviour
 			if(iSubLen > strTalkMsg.Length)
 			{
 				iSubLen = strTalkMsg.Length;
-				flugEndMsg = true;
+				flagEndMsg = true;
 			}
 			// Empty text is set directly rather than through Substring.
 			if(strTalkMsg == string.Empty)
@@ -562,7 +562,7 @@ public partial class HomeCtrl:MonoBehaviour
 			if(iSubLen > strTalkMsgLeft.Length)
 			{
 				iSubLen = strTalkMsgLeft.Length;
-				flugEndMsgLeft = true;
+				flagEndMsgLeft = true;
 			}
 			if(strTalkMsgLeft == string.Empty)
 			{
@@ -580,7 +580,7 @@ public partial class HomeCtrl:MonoBehaviour
 			if(iSubLen > strTalkMsgCat.Length)
 			{
 				iSubLen = strTalkMsgCat.Length;
-				flugEndMsgCat = true;
+				flagEndMsgCat = true;
 			}
 			if(strTalkMsgCat == string.Empty)
 			{

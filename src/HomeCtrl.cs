@@ -193,9 +193,9 @@ public partial class HomeCtrl : MonoBehaviour {
     private string strTalkMsgCat;
     private UILabel uiLabelTalkMsgLeft;
     private UILabel uiLabelTalkMsgCat;
-    private bool flugEndMsg = false;
-    private bool flugEndMsgLeft = false;
-    private bool flugEndMsgCat = false;
+    private bool flagEndMsg = false;
+    private bool flagEndMsgLeft = false;
+    private bool flagEndMsgCat = false;
     private int firstRequest = 0;
 
     private GameObject objBaseDialogYesNo;
@@ -886,7 +886,7 @@ public partial class HomeCtrl : MonoBehaviour {
     {
         // Any stand voice still playing is stopped so it does not carry over into the new line.
         Singleton<SoundPlayerVoiceStand>.instance.stopSound();
-        this.flugEndMsg = false;
+        this.flagEndMsg = false;
         this.timeTalk = 0f;
         this.strTalkMsg = msg;
 
@@ -934,7 +934,7 @@ public partial class HomeCtrl : MonoBehaviour {
     }
     public void SetTalkMsgLeft(string msg)
     {
-        this.flugEndMsgLeft = false;
+        this.flagEndMsgLeft = false;
         this.timeTalkLeft = 0f;
         this.strTalkMsgLeft = msg;
         if (msg.Length > 51)
@@ -953,7 +953,7 @@ public partial class HomeCtrl : MonoBehaviour {
 
     public void SetTalkMsgCat(string msg)
     {
-        this.flugEndMsgCat = false;
+        this.flagEndMsgCat = false;
         this.timeTalkCat = 0f;
         this.strTalkMsgCat = msg;
         this.objTalk.SetActive(false);
